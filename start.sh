@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Installs what is missing, builds, and serves the site with fastcgi-mono-server4 behind nginx on
-# 127.0.0.1:${PORT:-8080}. WEBROOT (default: src/) may point at a copy of the web root.
+# 127.0.0.1:${PORT:-8080}. WEBROOT (default: src/) may point at a copy of the web root;
+# --build-only stops after the build; DETACH=1 leaves the site running in the background.
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 PORT=${PORT:-8080}
@@ -14,6 +15,7 @@ if ! command -v fastcgi-mono-server4 >/dev/null || ! command -v nginx >/dev/null
     libmono-sqlite4.0-cil libmono-system-web-extensions4.0-cil libsqlite3-0
 fi
 [ "${SKIP_BUILD:-}" = 1 ] || dotnet build "$here/src/PELROLIN.csproj" -nologo -v q
+[ "${1:-}" != --build-only ] || exit 0
 
 mkdir -p "$RUNDIR"
 cat > "$RUNDIR/nginx.conf" <<CONF
