@@ -77,7 +77,7 @@ namespace PELROLIN
                 string[] files = System.IO.Directory.GetFiles(Server.MapPath("/CUSTOMERS_FILES/LOGOS/" + Session["CustomerID"]?.ToString()), "*");
                 foreach (string file in files)
                 {
-                    dt.Rows.Add(file.Split('\\').Last());
+                    dt.Rows.Add(System.IO.Path.GetFileName(file));
                 }
                 GVFilesLogo.DataSource = dt;
                 GVFilesLogo.DataBind();
@@ -97,7 +97,7 @@ namespace PELROLIN
                 string[] files = System.IO.Directory.GetFiles(Server.MapPath("/CUSTOMERS_FILES/CONTRACT_DOCUMENTS/" + Session["CustomerID"]?.ToString()), "*");
                 foreach (string file in files)
                 {
-                    dt.Rows.Add(file.Split('\\').Last());
+                    dt.Rows.Add(System.IO.Path.GetFileName(file));
                 }
                 GVFilesContractDocuments.DataSource = dt;
                 GVFilesContractDocuments.DataBind();
@@ -117,7 +117,7 @@ namespace PELROLIN
                 string[] files = System.IO.Directory.GetFiles(Server.MapPath("/CUSTOMERS_FILES/TAX_STATUS/" + Session["CustomerID"]?.ToString()), "*");
                 foreach (string file in files)
                 {
-                    dt.Rows.Add(file.Split('\\').Last());
+                    dt.Rows.Add(System.IO.Path.GetFileName(file));
                 }
                 GVFilesTaxStatus.DataSource = dt;
                 GVFilesTaxStatus.DataBind();

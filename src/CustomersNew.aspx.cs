@@ -125,7 +125,7 @@ namespace PELROLIN
                 string[] files = Directory.GetFiles(Server.MapPath("/CUSTOMERS_FILES/LOGOS/TEMP/" + Session["NewUserGuid"]), "*");
                 foreach (string filePath in files)
                 {
-                    dt.Rows.Add(filePath.Split('\\').Last());
+                    dt.Rows.Add(Path.GetFileName(filePath));
                 }
 
                 GVFilesLogo.DataSource = dt;
@@ -147,7 +147,7 @@ namespace PELROLIN
                 string[] files = Directory.GetFiles(Server.MapPath("/CUSTOMERS_FILES/CONTRACT_DOCUMENTS/TEMP/" + Session["NewUserGuid"]), "*");
                 foreach (string filePath in files)
                 {
-                    dt.Rows.Add(filePath.Split('\\').Last());
+                    dt.Rows.Add(Path.GetFileName(filePath));
                 }
 
                 GVFilesContractDocuments.DataSource = dt;
@@ -168,7 +168,7 @@ namespace PELROLIN
                 string[] files = Directory.GetFiles(Server.MapPath("/CUSTOMERS_FILES/TAX_STATUS/TEMP/" + Session["NewUserGuid"]), "*");
                 foreach (string filePath in files)
                 {
-                    dt.Rows.Add(filePath.Split('\\').Last());
+                    dt.Rows.Add(Path.GetFileName(filePath));
                 }
 
                 GVFilesTaxStatus.DataSource = dt;

@@ -13,7 +13,11 @@ namespace PELROLIN
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            BindGrid_Materials();
+            // Postbacks keep the grid as shown, so a command reads the row the user clicked.
+            if (!IsPostBack)
+            {
+                BindGrid_Materials();
+            }
         }
         private void BindGrid_Materials()
         {

@@ -17,7 +17,11 @@ namespace PELROLIN
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            BindGrid_Suppliers();
+            // Postbacks keep the grid as shown, so a command reads the row the user clicked.
+            if (!IsPostBack)
+            {
+                BindGrid_Suppliers();
+            }
         }
 
         private void BindGrid_Suppliers()

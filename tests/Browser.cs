@@ -50,12 +50,12 @@ namespace PELROLIN.Tests
             return Post(form, null);
         }
 
-        /// <summary>Clicks the link with this text whose postback target ends with targetSuffix.</summary>
+        /// <summary>Clicks the first link with this text whose postback target names targetSuffix.</summary>
         public Browser Link(string targetSuffix, string text)
         {
             foreach (Match m in Regex.Matches(Html, @"<a[^>]*__doPostBack\((?:'|&#39;)([^'&]*)(?:'|&#39;),(?:'|&#39;)([^'&]*)(?:'|&#39;)\)[^>]*>([^<]*)</a>"))
             {
-                if (m.Groups[1].Value.EndsWith(targetSuffix) && WebUtility.HtmlDecode(m.Groups[3].Value) == text)
+                if (m.Groups[1].Value.Contains(targetSuffix) && WebUtility.HtmlDecode(m.Groups[3].Value) == text)
                     return PostBack(m.Groups[1].Value, m.Groups[2].Value);
             }
             throw new InvalidOperationException("no link '" + text + "' on " + targetSuffix + " in " + Path);
@@ -81,7 +81,7 @@ namespace PELROLIN.Tests
 
         public string Tag(string id)
         {
-            Match m = Regex.Match(Html, "<(input|select|textarea|div|a)[^>]*id=\"([^\"]*_)?" + id + "\"[^>]*>");
+            Match m = Regex.Match(Html, "<(input|select|textarea|div|a|table|span)[^>]*id=\"([^\"]*_)?" + id + "\"[^>]*>");
             Assert.True(m.Success, id + " not on " + Path);
             return m.Value;
         }
@@ -93,7 +93,8 @@ namespace PELROLIN.Tests
 
         private string NameOf(string id)
         {
-            return Attribute(Tag(id), "name");
+            string tag = Tag(id);
+            return Attribute(tag, "name") ?? Attribute(tag, "id").Replace('_', '$');
         }
 
         private static string Attribute(string tag, string name)
