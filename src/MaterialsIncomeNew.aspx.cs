@@ -118,7 +118,7 @@ namespace PELROLIN
                 case "DeleteRequest":
                     DataTable dt = (DataTable)Session["dtRequests"];
                     dt.Rows.RemoveAt(Convert.ToInt16(e.CommandArgument));
-                    Session["dtRequest"] = dt;
+                    Session["dtRequests"] = dt;
                     GVMaterialsRequests.DataSource = dt;
                     GVMaterialsRequests.DataBind();
                     break;
@@ -394,7 +394,7 @@ namespace PELROLIN
                 var files = System.IO.Directory.GetFiles(Server.MapPath("/MATERIALS_INCOME_FILES/TEMP/" + Session["NewCustomsEntryDocumentGuid"]?.ToString()), "*");
                 foreach (var file in files)
                 {
-                    dt.Rows.Add(file.Split('\\').Last());
+                    dt.Rows.Add(Path.GetFileName(file));
                 }
                 GVFilesCustomsEntryDocument.DataSource = dt;
                 GVFilesCustomsEntryDocument.DataBind();

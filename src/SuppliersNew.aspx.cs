@@ -86,9 +86,7 @@ namespace PELROLIN
                 // IndexOutOfRangeException.
                 DTSellers.Rows.RemoveAt(Convert.ToInt16(e.CommandArgument));
 
-                // This writes under a different key from "dtSellers"; the removal still takes
-                // effect because the session holds the same DataTable instance.
-                Session["dtSeller"] = DTSellers;
+                Session["dtSellers"] = DTSellers;
 
                 GVSuppliersSellers.DataSource = DTSellers;
                 GVSuppliersSellers.DataBind();

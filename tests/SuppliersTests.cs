@@ -1,0 +1,62 @@
+using System;
+using Xunit;
+
+namespace PELROLIN.Tests
+{
+    public class SuppliersTests
+    {
+        /// <summary>Creates a supplier through SuppliersNew and returns its id from the list.</summary>
+        public static string CreateSupplier(string name, string taxId)
+        {
+            Browser browser = new Browser().Get("/SuppliersNew.aspx");
+            browser.Click("btnSave", ("FormSupplierName", name), ("FormSupplierAbbrevation", "SU"), ("FormTaxID", taxId));
+            return CustomersTests.IdInList(browser, name);
+        }
+
+        [Fact]
+        public void NewSupplierWithSellersIsListedFoundAndEdited()
+        {
+            string name = "Supplier " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Browser browser = new Browser().Get("/SuppliersNew.aspx");
+            browser.Click("btnSaveSeller", ("FormSupplierName", name), ("FormSupplierAbbrevation", "SP"), ("FormCountry", "Mexico"),
+                ("FormSellerName", "Sam Seller"), ("FormSellerEmail", "sam@example.com"), ("FormSellerPhone", "1"));
+            browser.Click("btnSaveSeller", ("FormSellerName", "Tom Seller"), ("FormSellerEmail", "tom@example.com"), ("FormSellerPhone", "2"));
+            browser.PostBack("GVSuppliersSellers", "DeleteSeller$0");
+            Assert.DoesNotContain("<td>Sam Seller</td>", browser.Html);
+            browser.Click("btnSave");
+            Assert.Equal("/Suppliers.aspx", browser.Path);
+            CustomersTests.IdInList(browser, name);
+
+            browser.Click("btnSearch", ("txtSearchSupplier", name));
+            Assert.Equal("1", browser.Text("lblCount"));
+            browser.Link("GVSuppliers", "Edit");
+            Assert.Equal("/SuppliersEdit.aspx", browser.Path);
+            Assert.Equal(name, browser.Value("FormSupplierName"));
+            Assert.Equal("Mexico", browser.Value("FormCountry"));
+            Assert.Contains("readonly", browser.Tag("FormCreationDate"));
+            Assert.Contains("<td>Tom Seller</td>", browser.Html);
+            Assert.DoesNotContain("<td>Sam Seller</td>", browser.Html);
+            browser.Click("btnSaveSeller", ("FormSellerName", "Uma Seller"), ("FormSellerEmail", "uma@example.com"), ("FormSellerPhone", "3"));
+            browser.Link("GVSuppliersSellers", "Delete");
+            Assert.DoesNotContain("<td>Tom Seller</td>", browser.Html);
+            Assert.Contains("<td>Uma Seller</td>", browser.Html);
+            browser.Click("btnSave", ("FormTaxID", "SUP-TAX-9"));
+            Assert.Equal("/Suppliers.aspx", browser.Path);
+            Assert.Contains("<td>SUP-TAX-9</td>", browser.Html);
+        }
+
+        [Fact]
+        public void NewSupplierWithoutNameOrAbbrevationAlertsAndWritesNothing()
+        {
+            Browser browser = new Browser().Get("/SuppliersNew.aspx");
+            browser.Click("btnSave", ("FormSupplierName", ""), ("FormSupplierAbbrevation", "XX"), ("FormTaxID", "NO-NAME"));
+            Assert.Contains("Supplier Name missing!", browser.Alerts());
+            browser.Click("btnSave", ("FormSupplierName", "No Abbrevation"), ("FormSupplierAbbrevation", " "), ("FormTaxID", "NO-ABBR"));
+            Assert.Contains("Supplier Abbrevation missing!", browser.Alerts());
+
+            string list = new Browser().Get("/Suppliers.aspx").Html;
+            Assert.DoesNotContain("NO-NAME", list);
+            Assert.DoesNotContain("NO-ABBR", list);
+        }
+    }
+}
