@@ -8,7 +8,7 @@ namespace PELROLIN.Tests
     public class CustomersTests
     {
         /// <summary>Creates a customer through CustomersNew and returns its id from the list.</summary>
-        public static string CreateCustomer(string name)
+        internal static string CreateCustomer(string name)
         {
             Browser browser = new Browser().Get("/CustomersNew.aspx");
             browser.Click("btnSave", ("FormCustomerName", name), ("FormCustomerAbbrevation", "AB"));
@@ -16,7 +16,7 @@ namespace PELROLIN.Tests
             return IdInList(new Browser().Get("/Customers.aspx"), name);
         }
 
-        public static string IdInList(Browser browser, string name)
+        internal static string IdInList(Browser browser, string name)
         {
             Match row = Regex.Match(browser.Html, @"<td>(\d+)</td><td>" + Regex.Escape(name) + "</td>");
             Assert.True(row.Success, name + " not listed on " + browser.Path);

@@ -6,7 +6,7 @@ namespace PELROLIN.Tests
     public class SuppliersTests
     {
         /// <summary>Creates a supplier through SuppliersNew and returns its id from the list.</summary>
-        public static string CreateSupplier(string name, string taxId)
+        internal static string CreateSupplier(string name, string taxId)
         {
             Browser browser = new Browser().Get("/SuppliersNew.aspx");
             browser.Click("btnSave", ("FormSupplierName", name), ("FormSupplierAbbrevation", "SU"), ("FormTaxID", taxId));
