@@ -168,9 +168,11 @@ namespace System.Data.SqlClient
     {
         internal const string DateFormat = "yyyy-MM-dd HH:mm:ss.FFFFFFF";
 
+        /// <summary>Like SQL Server, an empty string converts to 1900-01-01.</summary>
         internal static DateTime ToDate(object value)
         {
-            return value is DateTime ? (DateTime)value : DateTime.Parse(value.ToString(), CultureInfo.InvariantCulture);
+            if (value is DateTime) return (DateTime)value;
+            return value.ToString() == "" ? new DateTime(1900, 1, 1) : DateTime.Parse(value.ToString(), CultureInfo.InvariantCulture);
         }
 
         internal static bool IsNull(object[] args)

@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace PELROLIN.Tests
+{
+    public class MaterialsIncomeTests
+    {
+        /// <summary>Records an income of the material from the supplier through MaterialsIncomeNew.</summary>
+        internal static Browser RecordIncome(string part, string supplier, string quantity)
+        {
+            Browser browser = new Browser().Get("/MaterialsIncomeNew.aspx");
+            browser.Click("btnSearchMaterial", ("txtSearchMaterial", part));
+            browser.Link("GVMaterials", part);
+            browser.Click("btnSearch", ("txtSearchSupplier", supplier));
+            browser.Link("GVSuppliers", supplier);
+            return browser.PostBack("FormQuantity", "", ("FormQuantity", quantity));
+        }
+
+        [Fact]
+        public void IncomeIsListedWithSupplierAndItsQuantityAndDocumentAreStored()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
+            string part = "INC-" + tag, supplier = "Income Supplier " + tag;
+            MaterialsEditingTests.CreateMaterial(part, "7");
+            SuppliersTests.CreateSupplier(supplier, "TAX-" + tag);
+
+            Browser browser = RecordIncome(part, supplier, "5");
+            Assert.Equal("Part " + part, browser.Value("FormDescription"));
+            Assert.Equal("TAX-" + tag, browser.Value("FormTaxID"));
+            browser.Click("btnSaveRequest", ("FormRequestNumber", "REQ-1"));
+            browser.Click("btnSaveRequest", ("FormRequestNumber", "REQ-2"));
+            browser.PostBack("GVMaterialsRequests", "DeleteRequest$1");
+            Assert.Contains("<td>REQ-1</td>", browser.Html);
+            Assert.DoesNotContain("<td>REQ-2</td>", browser.Html);
+            browser.Upload("AsyncFileUploadCustomsEntryDocument", "customs.pdf", "customs entry");
+            browser.Click("btnRefresh");
+            Assert.Contains(">customs.pdf</a>", browser.Html);
+            browser.Click("btnSave");
+
+            Assert.Equal("/MaterialsIncome.aspx", browser.Path);
+            string id = CustomersTests.IdInList(browser, part);
+            Assert.Contains("<td>" + supplier + "</td>", browser.Html);
+            browser.Click("btnSearch", ("txtSearchMaterial", part));
+            Assert.Equal("1", browser.Text("lblCount"));
+            Assert.True(File.Exists(Browser.SitePath("MATERIALS_INCOME_FILES/" + id + "/customs.pdf")));
+
+            Browser materials = new Browser().Get("/Materials.aspx").Click("btnSearch", ("txtSearchMaterials", part));
+            Assert.Equal("12", materials.Text("lblQuantity"));
+        }
+
+        [Fact]
+        public void IncomeWithoutPartNumberAlertsAndWritesNothing()
+        {
+            string count = new Browser().Get("/MaterialsIncome.aspx").Text("lblCount");
+            Browser browser = new Browser().Get("/MaterialsIncomeNew.aspx");
+            browser.Click("btnSave", ("FormQuantity", "3"));
+            Assert.Contains("Part Number missing!", browser.Alerts());
+            Assert.Equal(count, new Browser().Get("/MaterialsIncome.aspx").Text("lblCount"));
+        }
+    }
+}
