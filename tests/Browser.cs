@@ -37,7 +37,13 @@ namespace PELROLIN.Tests
         public Browser Click(string buttonId, params (string id, string value)[] values)
         {
             Dictionary<string, string> form = Form(values);
-            form[NameOf(buttonId)] = Attribute(Tag(buttonId), "value");
+            string tag = Tag(buttonId), name = NameOf(buttonId);
+            if (Attribute(tag, "type") == "image")
+            {
+                form[name + ".x"] = "1";
+                form[name + ".y"] = "1";
+            }
+            else form[name] = Attribute(tag, "value");
             return Post(form, null);
         }
 
@@ -81,7 +87,7 @@ namespace PELROLIN.Tests
 
         public string Tag(string id)
         {
-            Match m = Regex.Match(Html, "<(input|select|textarea|div|a|table|span)[^>]*id=\"([^\"]*_)?" + id + "\"[^>]*>");
+            Match m = Regex.Match(Html, "<(input|select|textarea|div|a|table|span)[^>]*id=\"([^\"]*_)?" + id + "(_\\d+)?\"[^>]*>");
             Assert.True(m.Success, id + " not on " + Path);
             return m.Value;
         }

@@ -14,7 +14,7 @@ namespace PELROLIN.Tests
             Assert.Contains("display:none", browser.Tag(panel));
         }
 
-        /// <summary>Creates a material through MaterialsNew, with a price for the customer if one is named.</summary>
+        /// <summary>Creates a material through MaterialsNew, with a price and a part number for the customer if one is named.</summary>
         internal static void CreateMaterial(string partNumber, string quantity, string customer = null, string customerPrice = null)
         {
             Browser browser = new Browser().Get("/MaterialsNew.aspx");
@@ -23,6 +23,8 @@ namespace PELROLIN.Tests
             {
                 PickCustomer(browser, "btnSearch", "txtSearchCustomer", "GVCustomers", "PanelSelectCustomers", customer);
                 browser.Click("btnAddCustomerPrice", ("FormCustomerPrice", customerPrice));
+                PickCustomer(browser, "btnSearchPNCustomer", "txtSearchPNCustomer", "GVPNCustomers", "PanelPNCustomers", customer);
+                browser.Click("btnAddPNCustomer", ("FormPNCustomerPartNumber", partNumber + "-C"));
             }
             browser.Click("btnSave");
             Assert.Contains("Material Created Successfully!", browser.Alerts());
