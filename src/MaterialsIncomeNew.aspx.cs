@@ -197,7 +197,7 @@ namespace PELROLIN
             cmd.Parameters.AddWithValue("@PartNumber", FormPartNumber.Text.Trim());
             cmd.Parameters.AddWithValue("@Description", FormDescription.Text.Trim());
             cmd.Parameters.AddWithValue("@ImportDocType", FormImportDocType.Text.Trim());
-            cmd.Parameters.AddWithValue("@Quantity", FormQuantity.Text.Trim());
+            cmd.Parameters.AddWithValue("@Quantity", FormQuantity.Text.Trim().Replace(",", string.Empty));
             cmd.Parameters.AddWithValue("@ConditionOfGoods", FormConditionOfGoods.Text.Trim());
             cmd.Parameters.AddWithValue("@BrandUsed", FormBrandUsed.Text.Trim());
             cmd.Parameters.AddWithValue("@SerialNumber", FormSerialNumber.Text.Trim());

@@ -390,9 +390,10 @@ namespace PELROLIN
             // The part number is trimmed and upper-cased, so "ab-12 " is stored as "AB-12".
             command.Parameters.AddWithValue("@PartNumber", FormPartNumber.Text.Trim().ToUpper());
             command.Parameters.AddWithValue("@Description", FormDescription.Text.Trim());
-            // Blank quantity or price is sent as "0". Otherwise the formatted text, such as
-            // "1,234.50", is passed through as a string.
-            command.Parameters.AddWithValue("@Quantity", (FormQuantity.Text.Trim() == "" ? "0" : FormQuantity.Text.Trim()));
+            // Blank quantity or price is sent as "0". The quantity drops its group separators
+            // ("1,234" is stored as 1234); the price's formatted text, such as "1,234.50", is
+            // passed through as a string.
+            command.Parameters.AddWithValue("@Quantity", (FormQuantity.Text.Trim() == "" ? "0" : FormQuantity.Text.Trim().Replace(",", string.Empty)));
             command.Parameters.AddWithValue("@Price", (FormPrice.Text.Trim() == "" ? "0" : FormPrice.Text.Trim()));
             command.Parameters.AddWithValue("@CreationDate", DateTime.Now);
             command.Parameters.AddWithValue("@ModifiedDate", DateTime.Now);

@@ -50,6 +50,25 @@ namespace PELROLIN.Tests
         }
 
         [Fact]
+        public void QuantitiesTypedOverAThousandAreStoredWhole()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
+            string part = "BULK-" + tag, supplier = "Bulk Supplier " + tag;
+            Browser browser = new Browser().Get("/MaterialsNew.aspx");
+            browser.PostBack("FormQuantity", "", ("FormPartNumber", part), ("FormDescription", "Bulk"), ("FormQuantity", "1234"));
+            Assert.Equal("1,234", browser.Value("FormQuantity"));
+            browser.Click("btnSave");
+            SuppliersTests.CreateSupplier(supplier, "B-" + tag);
+            browser = RecordIncome(part, supplier, "1000");
+            Assert.Equal("1,000", browser.Value("FormQuantity"));
+            browser.Click("btnSave");
+            Assert.Contains("<td>1000</td>", browser.Html);
+
+            Browser materials = new Browser().Get("/Materials.aspx").Click("btnSearch", ("txtSearchMaterials", part));
+            Assert.Equal("2,234", materials.Text("lblQuantity"));
+        }
+
+        [Fact]
         public void IncomeWithoutPartNumberAlertsAndWritesNothing()
         {
             string count = new Browser().Get("/MaterialsIncome.aspx").Text("lblCount");
