@@ -19,6 +19,8 @@ fi
 
 mkdir -p "$RUNDIR"
 cat > "$RUNDIR/nginx.conf" <<CONF
+# Workers run as the caller, so they can write the request bodies they buffer under RUNDIR.
+user $(id -un);
 pid $RUNDIR/nginx.pid;
 error_log $RUNDIR/nginx-error.log;
 events {}
