@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -56,12 +55,12 @@ namespace PELROLIN.Tests
             return Post(form, null);
         }
 
-        /// <summary>Clicks the first link with this text whose postback target names targetSuffix.</summary>
-        public Browser Link(string targetSuffix, string text)
+        /// <summary>Clicks the first link with this text whose postback target contains target.</summary>
+        public Browser Link(string target, string text)
         {
             foreach (Match m in Regex.Matches(Html, @"<a[^>]*__doPostBack\((?:'|&#39;)([^'&]*)(?:'|&#39;),(?:'|&#39;)([^'&]*)(?:'|&#39;)\)[^>]*>([^<]*)</a>"))
             {
-                if (m.Groups[1].Value.Contains(targetSuffix) && WebUtility.HtmlDecode(m.Groups[3].Value) == text)
+                if (m.Groups[1].Value.Contains(target) && WebUtility.HtmlDecode(m.Groups[3].Value) == text)
                     return PostBack(m.Groups[1].Value, m.Groups[2].Value);
             }
             throw new InvalidOperationException("no link '" + text + "' on " + targetSuffix + " in " + Path);

@@ -13,6 +13,8 @@ export PORT=$(free_port) FASTCGI_PORT=$(free_port) WEBROOT="$work/site" RUNDIR="
 stop() {
   kill "$(cat "$RUNDIR/mono.pid")" 2>/dev/null || true
   nginx -c "$RUNDIR/nginx.conf" -s stop 2>/dev/null || true
+  sleep 1
+  rm -rf "$work"
 }
 trap stop EXIT
 DETACH=1 SKIP_BUILD=1 bash "$here/start.sh"
