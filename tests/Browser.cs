@@ -63,7 +63,7 @@ namespace PELROLIN.Tests
                 if (m.Groups[1].Value.Contains(target) && WebUtility.HtmlDecode(m.Groups[3].Value) == text)
                     return PostBack(m.Groups[1].Value, m.Groups[2].Value);
             }
-            throw new InvalidOperationException("no link '" + text + "' on " + targetSuffix + " in " + Path);
+            throw new InvalidOperationException("no link '" + text + "' on " + target + " in " + Path);
         }
 
         /// <summary>Chooses a file in an upload control: the page posts it at once.</summary>
