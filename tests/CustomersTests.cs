@@ -13,7 +13,7 @@ namespace PELROLIN.Tests
             Browser browser = new Browser().Get("/CustomersNew.aspx");
             browser.Click("btnSave", ("FormCustomerName", name), ("FormCustomerAbbrevation", "AB"));
             Assert.Contains("Customer Created Successfully!", browser.Alerts());
-            return IdInList(new Browser().Get("/Customers.aspx"), name);
+            return IdInList(new Browser().Get("/Customers.aspx").Click("btnSearch", ("txtSearchCustomer", name)), name);
         }
 
         internal static string IdInList(Browser browser, string name)
@@ -41,10 +41,9 @@ namespace PELROLIN.Tests
             browser.Click("btnSave");
             Assert.Contains("Customer Created Successfully!", browser.Alerts());
 
-            Browser list = new Browser().Get("/Customers.aspx");
+            Browser list = new Browser().Get("/Customers.aspx").Click("btnSearch", ("txtSearchCustomer", name));
             string id = IdInList(list, name);
             Assert.True(File.Exists(Browser.SitePath("CUSTOMERS_FILES/TAX_STATUS/" + id + "/tax-status.txt")));
-            list.Click("btnSearch", ("txtSearchCustomer", name));
             Assert.Equal("1", list.Text("lblCount"));
 
             Browser edit = list.Link("GVCustomers", "Edit");
@@ -70,7 +69,7 @@ namespace PELROLIN.Tests
             edit.Click("btnSave", ("FormTaxID", "TAX-42"));
             Assert.Contains("Customer Updated Successfully!", edit.Alerts());
 
-            Assert.Contains("<td>TAX-42</td>", new Browser().Get("/Customers.aspx").Html);
+            Assert.Contains("<td>TAX-42</td>", new Browser().Get("/Customers.aspx").Click("btnSearch", ("txtSearchCustomer", name)).Html);
         }
 
         [Fact]

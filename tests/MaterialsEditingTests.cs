@@ -54,9 +54,7 @@ namespace PELROLIN.Tests
             browser.Click("btnSave");
             Assert.Contains("Material Created Successfully!", browser.Alerts());
 
-            Browser list = new Browser().Get("/Materials.aspx");
-            Assert.Contains("<td>" + part + "</td>", list.Html);
-            list.Click("btnSearch", ("txtSearchMaterials", part));
+            Browser list = new Browser().Get("/Materials.aspx").Click("btnSearch", ("txtSearchMaterials", part));
             Assert.Equal("1", list.Text("lblCount"));
             Assert.Equal("7", list.Text("lblQuantity"));
 
@@ -81,7 +79,7 @@ namespace PELROLIN.Tests
             edit.Click("btnSave", ("FormDescription", "Bolt, stainless"));
             Assert.Contains("Material Updated Successfully!", edit.Alerts());
 
-            Assert.Contains("<td>Bolt, stainless</td>", new Browser().Get("/Materials.aspx").Html);
+            Assert.Contains("<td>Bolt, stainless</td>", new Browser().Get("/Materials.aspx").Click("btnSearch", ("txtSearchMaterials", part)).Html);
         }
 
         [Fact]

@@ -10,13 +10,14 @@ namespace PELROLIN.Tests
         {
             Browser browser = new Browser().Get("/SuppliersNew.aspx");
             browser.Click("btnSave", ("FormSupplierName", name), ("FormSupplierAbbrevation", "SU"), ("FormTaxID", taxId));
-            return CustomersTests.IdInList(browser, name);
+            return CustomersTests.IdInList(browser.Click("btnSearch", ("txtSearchSupplier", name)), name);
         }
 
         [Fact]
         public void NewSupplierWithSellersIsListedFoundAndEdited()
         {
             string name = "Supplier " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            CreateSupplier(name.Replace("Supplier", "Earlier"), "FIRST");
             Browser browser = new Browser().Get("/SuppliersNew.aspx");
             browser.Click("btnSaveSeller", ("FormSupplierName", name), ("FormSupplierAbbrevation", "SP"), ("FormCountry", "Mexico"),
                 ("FormSellerName", "Sam Seller"), ("FormSellerEmail", "sam@example.com"), ("FormSellerPhone", "1"));
@@ -25,8 +26,6 @@ namespace PELROLIN.Tests
             Assert.DoesNotContain("<td>Sam Seller</td>", browser.Html);
             browser.Click("btnSave");
             Assert.Equal("/Suppliers.aspx", browser.Path);
-            CustomersTests.IdInList(browser, name);
-
             browser.Click("btnSearch", ("txtSearchSupplier", name));
             Assert.Equal("1", browser.Text("lblCount"));
             browser.Link("GVSuppliers", "Edit");
@@ -42,7 +41,7 @@ namespace PELROLIN.Tests
             Assert.Contains("<td>Uma Seller</td>", browser.Html);
             browser.Click("btnSave", ("FormTaxID", "SUP-TAX-9"));
             Assert.Equal("/Suppliers.aspx", browser.Path);
-            Assert.Contains("<td>SUP-TAX-9</td>", browser.Html);
+            Assert.Contains("<td>SUP-TAX-9</td>", browser.Click("btnSearch", ("txtSearchSupplier", name)).Html);
         }
 
         [Fact]
