@@ -25,7 +25,6 @@ namespace PELROLIN.Tests
 
         public string Html { get; private set; }
         public string Path { get; private set; }
-        public HttpStatusCode Status { get; private set; }
 
         public Browser Get(string path)
         {
@@ -157,10 +156,9 @@ namespace PELROLIN.Tests
         private Browser Send(HttpRequestMessage request)
         {
             HttpResponseMessage response = client.SendAsync(request).Result;
-            Status = response.StatusCode;
             Path = response.RequestMessage.RequestUri.AbsolutePath;
             Html = response.Content.ReadAsStringAsync().Result;
-            Assert.True(Status == HttpStatusCode.OK, Path + " answered " + Status + ":\n" + Html);
+            Assert.True(response.StatusCode == HttpStatusCode.OK, Path + " answered " + response.StatusCode + ":\n" + Html);
             return this;
         }
 

@@ -124,10 +124,9 @@ namespace System.Data.SqlClient
         /// </summary>
         private static object AsSqlServerValue(object value)
         {
-            string text = value as string;
             if (value == null) return DBNull.Value;
-            if (text == null || !shortDate.IsMatch(text)) return value;
-            Match m = shortDate.Match(text);
+            Match m = shortDate.Match(value as string ?? "");
+            if (!m.Success) return value;
             string date = m.Groups[1].Value + "-" + m.Groups[2].Value.PadLeft(2, '0') + "-" + m.Groups[3].Value.PadLeft(2, '0');
             if (!m.Groups[4].Success) return date;
             return date + " " + m.Groups[4].Value.PadLeft(2, '0') + ":" + m.Groups[5].Value + ":" + m.Groups[6].Value;
