@@ -14,7 +14,7 @@
             <asp:GridView ID="GVCustomers" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10"
                 OnRowCommand="GVCustomers_RowCommand" OnPageIndexChanging="GVCustomers_PageIndexChanging">
                 <Columns>
-                    <asp:BoundField DataField="Id" HeaderText="Id" />
+                    <asp:BoundField DataField="Id" HeaderText="Id" HtmlEncode="false" />
                     <asp:BoundField DataField="CustomerName" HeaderText="Customer Name" />
                     <asp:BoundField DataField="CustomerAbbrevation" HeaderText="Abbrevation" />
                     <asp:BoundField DataField="TaxId" HeaderText="Tax ID" />

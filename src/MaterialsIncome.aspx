@@ -14,7 +14,7 @@
             <asp:GridView ID="GVMaterials" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10"
                 OnRowCommand="GVMaterials_RowCommand" OnPageIndexChanging="GVMaterials_PageIndexChanging">
                 <Columns>
-                    <asp:BoundField DataField="Id" HeaderText="Id" />
+                    <asp:BoundField DataField="Id" HeaderText="Id" HtmlEncode="false" />
                     <asp:BoundField DataField="PartNumber" HeaderText="PartNumber" />
                     <asp:BoundField DataField="Description" HeaderText="Description" />
                     <asp:BoundField DataField="Quantity" HeaderText="Quantity" />

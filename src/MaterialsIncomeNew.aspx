@@ -17,9 +17,9 @@
                 <asp:GridView ID="GVMaterials" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10"
                     OnRowCommand="GVMaterials_RowCommand" OnPageIndexChanging="GVMaterials_PageIndexChanging">
                     <Columns>
-                        <asp:BoundField DataField="Id" HeaderText="Id" />
+                        <asp:BoundField DataField="Id" HeaderText="Id" HtmlEncode="false" />
                         <asp:ButtonField CommandName="SelectMaterial" DataTextField="PartNumber" HeaderText="Part Number" />
-                        <asp:BoundField DataField="Description" HeaderText="Description" />
+                        <asp:BoundField DataField="Description" HeaderText="Description" HtmlEncode="false" />
                         <asp:BoundField DataField="Quantity" HeaderText="Quantity" />
                     </Columns>
                 </asp:GridView>
@@ -47,7 +47,7 @@
             </asp:Panel>
             <asp:GridView ID="GVMaterialsRequests" runat="server" AutoGenerateColumns="false" OnRowCommand="GVMaterialsRequests_RowCommand">
                 <Columns>
-                    <asp:BoundField DataField="RequestNumber" HeaderText="Request Number" />
+                    <asp:BoundField DataField="RequestNumber" HeaderText="Request Number" HtmlEncode="false" />
                     <asp:ButtonField CommandName="DeleteRequest" Text="Delete" />
                 </Columns>
             </asp:GridView>
@@ -78,10 +78,10 @@
                 <asp:GridView ID="GVSuppliers" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10"
                     OnRowCommand="GVSuppliers_RowCommand" OnPageIndexChanging="GVSuppliers_PageIndexChanging">
                     <Columns>
-                        <asp:BoundField DataField="Id" HeaderText="Id" />
+                        <asp:BoundField DataField="Id" HeaderText="Id" HtmlEncode="false" />
                         <asp:ButtonField CommandName="SelectSupplier" DataTextField="SupplierName" HeaderText="Supplier Name" />
                         <asp:BoundField DataField="SupplierAbbrevation" HeaderText="SupplierAbbrevation" />
-                        <asp:BoundField DataField="TaxId" HeaderText="TaxId" />
+                        <asp:BoundField DataField="TaxId" HeaderText="TaxId" HtmlEncode="false" />
                     </Columns>
                 </asp:GridView>
                 <p>Count: <asp:Label ID="lblCount" runat="server" /></p>

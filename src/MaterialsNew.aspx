@@ -21,7 +21,7 @@
                 <asp:GridView ID="GVPNCustomers" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10"
                     OnRowCommand="GVPNCustomers_RowCommand" OnPageIndexChanging="GVPNCustomers_PageIndexChanging">
                     <Columns>
-                        <asp:BoundField DataField="Id" HeaderText="Id" />
+                        <asp:BoundField DataField="Id" HeaderText="Id" HtmlEncode="false" />
                         <asp:ButtonField CommandName="SelectPNCustomer" DataTextField="CustomerName" HeaderText="Customer Name" />
                         <asp:BoundField DataField="CustomerAbbrevation" HeaderText="Abbrevation" />
                     </Columns>
@@ -56,7 +56,7 @@
                 <asp:GridView ID="GVCustomers" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10"
                     OnRowCommand="GVCustomers_RowCommand" OnPageIndexChanging="GVCustomers_PageIndexChanging">
                     <Columns>
-                        <asp:BoundField DataField="Id" HeaderText="Id" />
+                        <asp:BoundField DataField="Id" HeaderText="Id" HtmlEncode="false" />
                         <asp:ButtonField CommandName="SelectCustomer" DataTextField="CustomerName" HeaderText="Customer Name" />
                         <asp:BoundField DataField="CustomerAbbrevation" HeaderText="Abbrevation" />
                     </Columns>

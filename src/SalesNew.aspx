@@ -16,7 +16,7 @@
                 <asp:GridView ID="GVSelectCustomers" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10"
                     OnRowCommand="GVSelectCustomers_RowCommand" OnPageIndexChanging="GVSelectCustomers_PageIndexChanging">
                     <Columns>
-                        <asp:BoundField DataField="Id" HeaderText="Id" />
+                        <asp:BoundField DataField="Id" HeaderText="Id" HtmlEncode="false" />
                         <asp:ButtonField CommandName="SelectCustomer" DataTextField="CustomerName" HeaderText="CustomerName" />
                         <asp:BoundField DataField="CustomerAbbrevation" HeaderText="CustomerAbbrevation" />
                     </Columns>
@@ -38,11 +38,11 @@
                 <asp:GridView ID="GVSelectMaterials" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10"
                     OnRowCommand="GVSelectMaterials_RowCommand" OnPageIndexChanging="GVSelectMaterials_PageIndexChanging">
                     <Columns>
-                        <asp:BoundField DataField="Id" HeaderText="Id" />
+                        <asp:BoundField DataField="Id" HeaderText="Id" HtmlEncode="false" />
                         <asp:ButtonField CommandName="SelectMaterial" DataTextField="PartNumber" HeaderText="PartNumber" />
-                        <asp:BoundField DataField="Description" HeaderText="Description" />
+                        <asp:BoundField DataField="Description" HeaderText="Description" HtmlEncode="false" />
                         <asp:BoundField DataField="Quantity" HeaderText="Quantity" />
-                        <asp:BoundField DataField="Price" HeaderText="Price" />
+                        <asp:BoundField DataField="Price" HeaderText="Price" HtmlEncode="false" />
                     </Columns>
                 </asp:GridView>
                 <p>Count: <asp:Label ID="lblCountMaterials" runat="server" /></p>

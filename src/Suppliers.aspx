@@ -14,7 +14,7 @@
             <asp:GridView ID="GVSuppliers" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10"
                 OnRowCommand="GVSuppliers_RowCommand" OnPageIndexChanging="GVSuppliers_PageIndexChanging">
                 <Columns>
-                    <asp:BoundField DataField="Id" HeaderText="Id" />
+                    <asp:BoundField DataField="Id" HeaderText="Id" HtmlEncode="false" />
                     <asp:BoundField DataField="SupplierName" HeaderText="Supplier Name" />
                     <asp:BoundField DataField="SupplierAbbrevation" HeaderText="Abbrevation" />
                     <asp:BoundField DataField="TaxId" HeaderText="Tax ID" />

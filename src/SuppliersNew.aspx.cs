@@ -246,8 +246,6 @@ namespace PELROLIN
 
                 // Atualiza os valores dos parametros
                 cmd.Parameters.AddWithValue("@SellerName", GVSuppliersSellers.Rows[i].Cells[0].Text);
-                // Cells[n].Text holds HTML-encoded text from BoundFields, so a value such as "A&B"
-                // is stored as "A&amp;B".
                 cmd.Parameters.AddWithValue("@SellerEmail", GVSuppliersSellers.Rows[i].Cells[1].Text);
                 cmd.Parameters.AddWithValue("@SellerPhone", GVSuppliersSellers.Rows[i].Cells[2].Text);
                 cmd.Parameters.AddWithValue("@IdSupplier", IdSupplier);

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
+using Microsoft.Data.Sqlite;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -165,6 +166,19 @@ namespace PELROLIN.Tests
         public static string SitePath(string relative)
         {
             return System.IO.Path.Combine(Root, relative);
+        }
+
+        /// <summary>Counts the rows of a table in the site's database whose column holds this value.</summary>
+        public static long Rows(string table, string column, string value)
+        {
+            using (SqliteConnection con = new SqliteConnection("Data Source=" + SitePath("App_Data/JALSAVIK.db") + ";Mode=ReadOnly"))
+            {
+                con.Open();
+                SqliteCommand cmd = con.CreateCommand();
+                cmd.CommandText = "SELECT COUNT(*) FROM " + table + " WHERE " + column + " = @value";
+                cmd.Parameters.AddWithValue("@value", value);
+                return (long)cmd.ExecuteScalar();
+            }
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -27,10 +28,11 @@ namespace PELROLIN.Tests
         public void NewCustomerWithBuyersAndFileIsListedFoundAndEdited()
         {
             string name = "Customer " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string ann = "Ann O'Neil & " + name;
             Browser browser = new Browser().Get("/CustomersNew.aspx");
             Assert.Contains("display:none", browser.Tag("panModalPopup"));
             browser.Click("btnSaveBuyer", ("FormCustomerName", name), ("FormCustomerAbbrevation", "CU"),
-                ("FormBuyerName", "Ann Buyer"), ("FormBuyerEmail", "ann@example.com"), ("FormBuyerPhone", "555-1"));
+                ("FormBuyerName", ann), ("FormBuyerEmail", "ann@example.com"), ("FormBuyerPhone", "555-1"));
             browser.Click("btnSaveBuyer", ("FormBuyerName", "Bob Buyer"), ("FormBuyerEmail", "bob@example.com"), ("FormBuyerPhone", "555-2"));
             Assert.Contains("<td>Bob Buyer</td>", browser.Html);
             browser.PostBack("GVCustomersBuyers", "DeleteBuyer$1");
@@ -40,6 +42,7 @@ namespace PELROLIN.Tests
             Assert.Contains(">tax-status.txt</a>", browser.Html);
             browser.Click("btnSave");
             Assert.Contains("Customer Created Successfully!", browser.Alerts());
+            Assert.Equal(1, Browser.Rows("CustomersBuyers", "BuyerName", ann));
 
             Browser list = new Browser().Get("/Customers.aspx").Click("btnSearch", ("txtSearchCustomer", name));
             string id = IdInList(list, name);
@@ -50,13 +53,13 @@ namespace PELROLIN.Tests
             Assert.Equal("/CustomersEdit.aspx", edit.Path);
             Assert.Equal(name, edit.Value("FormCustomerName"));
             Assert.Equal("CU", edit.Value("FormCustomerAbbrevation"));
-            Assert.Contains("<td>Ann Buyer</td>", edit.Html);
+            Assert.Contains("<td>" + WebUtility.HtmlEncode(ann) + "</td>", edit.Html);
             Assert.DoesNotContain("<td>Bob Buyer</td>", edit.Html);
             Assert.Contains(">tax-status.txt</a>", edit.Html);
             edit.Click("btnSaveBuyer", ("FormBuyerName", "Cid Buyer"), ("FormBuyerEmail", "cid@example.com"), ("FormBuyerPhone", "555-3"));
             Assert.Contains("<td>Cid Buyer</td>", edit.Html);
             edit.Link("GVCustomersBuyers", "Delete");
-            Assert.DoesNotContain("<td>Ann Buyer</td>", edit.Html);
+            Assert.DoesNotContain("<td>" + WebUtility.HtmlEncode(ann) + "</td>", edit.Html);
             Assert.Contains("<td>Cid Buyer</td>", edit.Html);
             edit.Upload("AsyncFileUploadLogo", "logo.png", "logo");
             edit.Click("btnRefreshLogo");

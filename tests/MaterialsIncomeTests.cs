@@ -21,17 +21,17 @@ namespace PELROLIN.Tests
         public void IncomeIsListedWithSupplierAndItsQuantityAndDocumentAreStored()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
-            string part = "INC-" + tag, supplier = "Income Supplier " + tag;
+            string part = "INC-" + tag, supplier = "Income Supplier " + tag, request = "R&D's " + tag;
             MaterialsEditingTests.CreateMaterial(part, "7");
             SuppliersTests.CreateSupplier(supplier, "TAX-" + tag);
 
             Browser browser = RecordIncome(part, supplier, "5");
             Assert.Equal("Part " + part, browser.Value("FormDescription"));
             Assert.Equal("TAX-" + tag, browser.Value("FormTaxID"));
-            browser.Click("btnSaveRequest", ("FormRequestNumber", "REQ-1"));
+            browser.Click("btnSaveRequest", ("FormRequestNumber", request));
             browser.Click("btnSaveRequest", ("FormRequestNumber", "REQ-2"));
             browser.PostBack("GVMaterialsRequests", "DeleteRequest$1");
-            Assert.Contains("<td>REQ-1</td>", browser.Html);
+            Assert.Contains("<td>" + request + "</td>", browser.Html);
             Assert.DoesNotContain("<td>REQ-2</td>", browser.Html);
             browser.Upload("AsyncFileUploadCustomsEntryDocument", "customs.pdf", "customs entry");
             browser.Click("btnRefresh");
@@ -39,6 +39,7 @@ namespace PELROLIN.Tests
             browser.Click("btnSave");
 
             Assert.Equal("/MaterialsIncome.aspx", browser.Path);
+            Assert.Equal(1, Browser.Rows("MaterialsIncomeRequests", "RequestNumber", request));
             string id = CustomersTests.IdInList(browser, part);
             Assert.Contains("<td>" + supplier + "</td>", browser.Html);
             browser.Click("btnSearch", ("txtSearchMaterial", part));

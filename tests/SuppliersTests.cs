@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using Xunit;
 
 namespace PELROLIN.Tests
@@ -17,15 +18,17 @@ namespace PELROLIN.Tests
         public void NewSupplierWithSellersIsListedFoundAndEdited()
         {
             string name = "Supplier " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string tom = "Tom O'Neil & " + name;
             CreateSupplier(name.Replace("Supplier", "Earlier"), "FIRST");
             Browser browser = new Browser().Get("/SuppliersNew.aspx");
             browser.Click("btnSaveSeller", ("FormSupplierName", name), ("FormSupplierAbbrevation", "SP"), ("FormCountry", "Mexico"),
                 ("FormSellerName", "Sam Seller"), ("FormSellerEmail", "sam@example.com"), ("FormSellerPhone", "1"));
-            browser.Click("btnSaveSeller", ("FormSellerName", "Tom Seller"), ("FormSellerEmail", "tom@example.com"), ("FormSellerPhone", "2"));
+            browser.Click("btnSaveSeller", ("FormSellerName", tom), ("FormSellerEmail", "tom@example.com"), ("FormSellerPhone", "2"));
             browser.PostBack("GVSuppliersSellers", "DeleteSeller$0");
             Assert.DoesNotContain("<td>Sam Seller</td>", browser.Html);
             browser.Click("btnSave");
             Assert.Equal("/Suppliers.aspx", browser.Path);
+            Assert.Equal(1, Browser.Rows("SuppliersSellers", "SellerName", tom));
             browser.Click("btnSearch", ("txtSearchSupplier", name));
             Assert.Equal("1", browser.Text("lblCount"));
             browser.Link("GVSuppliers", "Edit");
@@ -33,11 +36,11 @@ namespace PELROLIN.Tests
             Assert.Equal(name, browser.Value("FormSupplierName"));
             Assert.Equal("Mexico", browser.Value("FormCountry"));
             Assert.Contains("readonly", browser.Tag("FormCreationDate"));
-            Assert.Contains("<td>Tom Seller</td>", browser.Html);
+            Assert.Contains("<td>" + WebUtility.HtmlEncode(tom) + "</td>", browser.Html);
             Assert.DoesNotContain("<td>Sam Seller</td>", browser.Html);
             browser.Click("btnSaveSeller", ("FormSellerName", "Uma Seller"), ("FormSellerEmail", "uma@example.com"), ("FormSellerPhone", "3"));
             browser.Link("GVSuppliersSellers", "Delete");
-            Assert.DoesNotContain("<td>Tom Seller</td>", browser.Html);
+            Assert.DoesNotContain("<td>" + WebUtility.HtmlEncode(tom) + "</td>", browser.Html);
             Assert.Contains("<td>Uma Seller</td>", browser.Html);
             browser.Click("btnSave", ("FormTaxID", "SUP-TAX-9"));
             Assert.Equal("/Suppliers.aspx", browser.Path);
