@@ -59,7 +59,11 @@
                     OnRowCommand="GVSelectMaterialsIncome_RowCommand" OnPageIndexChanging="GVSelectMaterialsIncome_PageIndexChanging">
                     <Columns>
                         <asp:BoundField DataField="Id" HeaderText="Id" />
-                        <asp:ButtonField CommandName="SelectMaterialIncome" Text="Select" />
+                        <asp:TemplateField>
+                            <ItemTemplate>
+                                <asp:LinkButton ID="lbSelectMaterialIncome" runat="server" Text="Select" CommandName="SelectMaterialIncome" CommandArgument='<%# GVSelectMaterialsIncome.PageIndex * GVSelectMaterialsIncome.PageSize + Container.DisplayIndex %>' />
+                            </ItemTemplate>
+                        </asp:TemplateField>
                         <asp:BoundField DataField="PartNumber" HeaderText="PartNumber" />
                         <asp:BoundField DataField="Quantity" HeaderText="Quantity" />
                         <asp:BoundField DataField="SupplierName" HeaderText="SupplierName" />
