@@ -620,6 +620,10 @@ namespace PELROLIN
             Session["dtSaleItems"] = dt;
             ListSaleItems.DataSource = dt;
             ListSaleItems.DataBind();
+            BindGrid_SaleItemsMaterialsIncomeEmpty();
+
+            TotalSaleItems();
+            CountSaleItems();
         }
 
         private void TotalSaleItems()

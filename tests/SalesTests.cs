@@ -5,6 +5,12 @@ namespace PELROLIN.Tests
 {
     public class SalesTests
     {
+        private static void PickCustomer(Browser browser, string customer)
+        {
+            browser.Click("btnSearchCustomer", ("txtSearchCustomer", customer));
+            browser.Link("GVSelectCustomers", customer);
+        }
+
         private static void PickMaterialAndLot(Browser browser, string part)
         {
             browser.Click("btnSearchMaterial", ("txtSearchMaterial", part));
@@ -19,15 +25,23 @@ namespace PELROLIN.Tests
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
             string customer = "Sale Customer " + tag, part = "SALE-" + tag, supplier = "Sale Supplier " + tag;
+            string other = "Other Customer " + tag, otherPart = "OTHER-" + tag;
             string customerId = CustomersTests.CreateCustomer(customer);
+            CustomersTests.CreateCustomer(other);
             MaterialsEditingTests.CreateMaterial(part, "7", customer, "25");
+            MaterialsEditingTests.CreateMaterial(otherPart, "3");
             SuppliersTests.CreateSupplier(supplier, "T-" + tag);
-            MaterialsIncomeTests.RecordIncome(part, supplier, "5").Click("btnSave");
+            MaterialsIncomeTests.RecordIncome(part, supplier, "5").Click("btnSave", ("FormImportNo", "IMP-" + tag));
+            MaterialsIncomeTests.RecordIncome(otherPart, supplier, "1").Click("btnSave", ("FormImportNo", "IMP-OTHER-" + tag));
 
             Browser browser = new Browser().Get("/SalesNew.aspx");
             Assert.Contains("disabled", browser.Tag("btnSelectMaterial"));
-            browser.Click("btnSearchCustomer", ("txtSearchCustomer", customer));
-            browser.Link("GVSelectCustomers", customer);
+            PickCustomer(browser, other);
+            PickMaterialAndLot(browser, otherPart);
+            browser.Click("btnAddMaterial", ("FormQuantity", "1"), ("FormQuotationNo", "Q-OTHER-" + tag));
+            PickCustomer(browser, customer);
+            Assert.Equal("0", browser.Text("lblCountSaleItems"));
+            Assert.Equal("0.00", browser.Text("lblTotalSaleItems"));
             PickMaterialAndLot(browser, part);
             Assert.Equal("25.00", browser.Value("FormPrice"));
             Assert.Equal(part + "-C", browser.Value("FormPartNumberCustomer"));
@@ -47,6 +61,9 @@ namespace PELROLIN.Tests
             Assert.Equal("50.00", browser.Text("lblTotalSaleItems"));
             browser.Click("btnSave", ("FormNetDaysCredit", "30"));
             Assert.Contains("Sale Created Successfully!", browser.Alerts());
+            Assert.Equal(1, Browser.Rows("Sales", "PartNumber", part));
+            Assert.Equal(1, Browser.Rows("Sales", "ImportNo", "IMP-" + tag));
+            Assert.Equal(1, Browser.Rows("Sales", "QuotationNo", "Q-" + tag));
 
             Browser sales = new Browser().Get("/Sales.aspx");
             sales.PostBack("ddlCustomers", "", ("ddlCustomers", customerId));
@@ -87,8 +104,7 @@ namespace PELROLIN.Tests
             Browser browser = new Browser().Get("/SalesNew.aspx");
             browser.Click("btnSave", ("FormNetDaysCredit", "30"));
             Assert.Contains("Customer missing!", browser.Alerts());
-            browser.Click("btnSearchCustomer", ("txtSearchCustomer", customer));
-            browser.Link("GVSelectCustomers", customer);
+            PickCustomer(browser, customer);
             browser.Click("btnSave", ("FormNetDaysCredit", "30"));
             Assert.Contains("You need to Add Materials!", browser.Alerts());
 
