@@ -217,7 +217,7 @@ namespace PELROLIN
         private void UpdateCustomer()
         {
             string StrCon = System.Configuration.ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection(StrCon);
+            using System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection(StrCon);
             con.Open();
             System.Data.SqlClient.SqlCommand cmd;
 
@@ -273,7 +273,7 @@ namespace PELROLIN
         protected void btnSaveBuyer_Click(object sender, EventArgs e)
         {
             string StrCon = System.Configuration.ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection(StrCon);
+            using System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection(StrCon);
             con.Open();
             System.Data.SqlClient.SqlCommand cmd;
 
@@ -297,7 +297,7 @@ namespace PELROLIN
         {
             if (e.CommandName == "OpenTaxStatus")
             {
-                string script = "window.open('/CUSTOMERS_FILES/TAX_STATUS/" + Session["CustomerID"]?.ToString() + "/" + e.CommandArgument?.ToString() + "', '_blank');";
+                string script = "window.open('/CUSTOMERS_FILES/TAX_STATUS/" + Session["CustomerID"]?.ToString() + "/" + System.Web.HttpUtility.JavaScriptStringEncode(e.CommandArgument?.ToString()) + "', '_blank');";
                 ScriptManager.RegisterClientScriptBlock(UpdatePanelCustomerEdit,
                                 UpdatePanelCustomerEdit.GetType(), "Open", script, true);
             }
@@ -316,6 +316,8 @@ namespace PELROLIN
 
         protected void AsyncFileUploadTaxStatus_UploadedComplete(object sender, AjaxControlToolkit.AsyncFileUploadEventArgs e)
         {
+            if (!Uploads.Allowed(e.FileName)) return;
+
             string filePath = Server.MapPath("CUSTOMERS_FILES/TAX_STATUS/" + Session["CustomerID"]?.ToString() + "/");
 
             if (System.IO.Directory.Exists(filePath) == false)
@@ -343,7 +345,7 @@ namespace PELROLIN
         private void DeleteBuyer(string IdBuyer)
         {
             string StrCon = System.Configuration.ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection(StrCon);
+            using System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection(StrCon);
             con.Open();
             System.Data.SqlClient.SqlCommand cmd;
 
@@ -362,6 +364,8 @@ namespace PELROLIN
 
         protected void AsyncFileUploadContractDocuments_UploadedComplete(object sender, AjaxControlToolkit.AsyncFileUploadEventArgs e)
         {
+            if (!Uploads.Allowed(e.FileName)) return;
+
             string filePath = Server.MapPath("CUSTOMERS_FILES/CONTRACT_DOCUMENTS/" + Session["CustomerID"]?.ToString() + "/");
 
             if (System.IO.Directory.Exists(filePath) == false)
@@ -381,7 +385,7 @@ namespace PELROLIN
         {
             if (e.CommandName == "OpenContractDocuments")
             {
-                string script = "window.open('/CUSTOMERS_FILES/CONTRACT_DOCUMENTS/" + Session["CustomerID"]?.ToString() + "/" + e.CommandArgument?.ToString() + "', '_blank');";
+                string script = "window.open('/CUSTOMERS_FILES/CONTRACT_DOCUMENTS/" + Session["CustomerID"]?.ToString() + "/" + System.Web.HttpUtility.JavaScriptStringEncode(e.CommandArgument?.ToString()) + "', '_blank');";
                 ScriptManager.RegisterClientScriptBlock(UpdatePanelCustomerEdit,
                                 UpdatePanelCustomerEdit.GetType(), "Open", script, true);
             }
@@ -399,6 +403,8 @@ namespace PELROLIN
 
         protected void AsyncFileUploadLogo_UploadedComplete(object sender, AjaxControlToolkit.AsyncFileUploadEventArgs e)
         {
+            if (!Uploads.Allowed(e.FileName)) return;
+
             string filePath = Server.MapPath("CUSTOMERS_FILES/LOGOS/" + Session["CustomerID"]?.ToString() + "/");
 
             if (System.IO.Directory.Exists(filePath) == false)
@@ -419,7 +425,7 @@ namespace PELROLIN
         {
             if (e.CommandName == "OpenLogo")
             {
-                string script = "window.open('/CUSTOMERS_FILES/LOGOS/" + Session["CustomerID"]?.ToString() + "/" + e.CommandArgument?.ToString() + "', '_blank');";
+                string script = "window.open('/CUSTOMERS_FILES/LOGOS/" + Session["CustomerID"]?.ToString() + "/" + System.Web.HttpUtility.JavaScriptStringEncode(e.CommandArgument?.ToString()) + "', '_blank');";
                 ScriptManager.RegisterClientScriptBlock(UpdatePanelCustomerEdit,
                                 UpdatePanelCustomerEdit.GetType(), "Open", script, true);
             }

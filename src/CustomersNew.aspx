@@ -35,9 +35,9 @@
             </asp:Panel>
             <asp:GridView ID="GVCustomersBuyers" runat="server" AutoGenerateColumns="false" OnRowCommand="GVCustomersBuyers_RowCommand">
                 <Columns>
-                    <asp:BoundField DataField="BuyerName" HeaderText="Name" HtmlEncode="false" />
-                    <asp:BoundField DataField="BuyerEmail" HeaderText="Email" HtmlEncode="false" />
-                    <asp:BoundField DataField="BuyerPhone" HeaderText="Phone" HtmlEncode="false" />
+                    <asp:BoundField DataField="BuyerName" HeaderText="Name" />
+                    <asp:BoundField DataField="BuyerEmail" HeaderText="Email" />
+                    <asp:BoundField DataField="BuyerPhone" HeaderText="Phone" />
                     <asp:ButtonField CommandName="DeleteBuyer" Text="Delete" />
                 </Columns>
             </asp:GridView>

@@ -108,6 +108,7 @@ namespace PELROLIN
         #region Tax Status
         protected void AsyncFileUploadTaxStatus_UploadedComplete(object sender, AjaxControlToolkit.AsyncFileUploadEventArgs e)
         {
+            if (!Uploads.Allowed(e.FileName)) return;
             string directoryPath = Server.MapPath("CUSTOMERS_FILES/TAX_STATUS/TEMP/" + Session["NewUserGuid"] + "/");
             if (!Directory.Exists(directoryPath))
             {
@@ -188,7 +189,7 @@ namespace PELROLIN
         {
             if (e.CommandName == "OpenTaxStatus")
             {
-                string s = "window.open('/CUSTOMERS_FILES/TAX_STATUS/TEMP/" + Session["NewUserGuid"] + "/" + e.CommandArgument + "', '_blank');";
+                string s = "window.open('/CUSTOMERS_FILES/TAX_STATUS/TEMP/" + Session["NewUserGuid"] + "/" + HttpUtility.JavaScriptStringEncode(e.CommandArgument.ToString()) + "', '_blank');";
                 ScriptManager.RegisterClientScriptBlock(UpdatePanelCustomerNew, UpdatePanelCustomerNew.GetType(), "Open", s, true);
             }
             if (e.CommandName == "DeleteTaxStatus")
@@ -207,6 +208,7 @@ namespace PELROLIN
 
         protected void AsyncFileUploadContractDocuments_UploadedComplete(object sender, AjaxControlToolkit.AsyncFileUploadEventArgs e)
         {
+            if (!Uploads.Allowed(e.FileName)) return;
             string directoryPath = Server.MapPath("CUSTOMERS_FILES/CONTRACT_DOCUMENTS/TEMP/" + Session["NewUserGuid"] + "/");
             if (!Directory.Exists(directoryPath))
             {
@@ -222,7 +224,7 @@ namespace PELROLIN
         {
             if (e.CommandName == "OpenContractDocuments")
             {
-                string s = "window.open('/CUSTOMERS_FILES/CONTRACT_DOCUMENTS/TEMP/" + Session["NewUserGuid"] + "/" + e.CommandArgument + "', '_blank');";
+                string s = "window.open('/CUSTOMERS_FILES/CONTRACT_DOCUMENTS/TEMP/" + Session["NewUserGuid"] + "/" + HttpUtility.JavaScriptStringEncode(e.CommandArgument.ToString()) + "', '_blank');";
                 ScriptManager.RegisterClientScriptBlock(UpdatePanelCustomerNew, UpdatePanelCustomerNew.GetType(), "Open", s, true);
             }
             if (e.CommandName == "DeleteContractDocuments")
@@ -240,6 +242,7 @@ namespace PELROLIN
         #region Logos
         protected void AsyncFileUploadLogo_UploadedComplete(object sender, AjaxControlToolkit.AsyncFileUploadEventArgs e)
         {
+            if (!Uploads.Allowed(e.FileName)) return;
             string directoryPath = Server.MapPath("CUSTOMERS_FILES/LOGOS/TEMP/" + Session["NewUserGuid"] + "/");
             if (!Directory.Exists(directoryPath))
             {
@@ -255,7 +258,7 @@ namespace PELROLIN
         {
             if (e.CommandName == "OpenLogo")
             {
-                string s = "window.open('/CUSTOMERS_FILES/LOGOS/TEMP/" + Session["NewUserGuid"] + "/" + e.CommandArgument + "', '_blank');";
+                string s = "window.open('/CUSTOMERS_FILES/LOGOS/TEMP/" + Session["NewUserGuid"] + "/" + HttpUtility.JavaScriptStringEncode(e.CommandArgument.ToString()) + "', '_blank');";
                 ScriptManager.RegisterClientScriptBlock(UpdatePanelCustomerNew, UpdatePanelCustomerNew.GetType(), "Open", s, true);
             }
             if (e.CommandName == "DeleteLogo")
@@ -352,11 +355,14 @@ namespace PELROLIN
 
         private void InsertBuyers(string IdCustomer)
         {
+            // The buyers are read from the table the grid shows, as typed: the grid's cells hold
+            // "&nbsp;" for an empty value.
+            DataTable dtBuyers = (DataTable)Session["dtBuyers"];
             for (int i = 0; i <= GVCustomersBuyers.Rows.Count - 1; i++)
             {
                 //OPEN SQL CONNECTION
                 string connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-                SqlConnection conn = new SqlConnection(connectionString);
+                using SqlConnection conn = new SqlConnection(connectionString);
                 conn.Open();
 
                 SqlCommand cmd;
@@ -366,9 +372,9 @@ namespace PELROLIN
                 }
 
                 // Parameters Batch1
-                cmd.Parameters.AddWithValue("@BuyerName", GVCustomersBuyers.Rows[i].Cells[0].Text);
-                cmd.Parameters.AddWithValue("@BuyerEmail", GVCustomersBuyers.Rows[i].Cells[1].Text);
-                cmd.Parameters.AddWithValue("@BuyerPhone", GVCustomersBuyers.Rows[i].Cells[2].Text);
+                cmd.Parameters.AddWithValue("@BuyerName", dtBuyers.Rows[i]["BuyerName"].ToString());
+                cmd.Parameters.AddWithValue("@BuyerEmail", dtBuyers.Rows[i]["BuyerEmail"].ToString());
+                cmd.Parameters.AddWithValue("@BuyerPhone", dtBuyers.Rows[i]["BuyerPhone"].ToString());
                 cmd.Parameters.AddWithValue("@IdCustomer", IdCustomer);
 
                 //EXECUTE QUERY
@@ -383,7 +389,7 @@ namespace PELROLIN
         {
             //OPEN SQL CONNECTION
             string connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            SqlConnection conn = new SqlConnection(connectionString);
+            using SqlConnection conn = new SqlConnection(connectionString);
             conn.Open();
 
             SqlCommand cmd;
@@ -420,19 +426,19 @@ namespace PELROLIN
 
         protected void btnBack_Click(object sender, EventArgs e)
         {
-            //Delete Folder temp
+            //Delete Folder temp (without the session's folder name the path would be all of TEMP)
             string directoryPath = Server.MapPath("CUSTOMERS_FILES/TAX_STATUS/TEMP/" + Session["NewUserGuid"] + "/");
-            if (System.IO.Directory.Exists(directoryPath))
+            if (Session["NewUserGuid"] != null && System.IO.Directory.Exists(directoryPath))
             {
                 System.IO.Directory.Delete(directoryPath, true);
             }
             string directoryPath2 = Server.MapPath("CUSTOMERS_FILES/CONTRACT_DOCUMENTS/TEMP/" + Session["NewUserGuid"] + "/");
-            if (System.IO.Directory.Exists(directoryPath2))
+            if (Session["NewUserGuid"] != null && System.IO.Directory.Exists(directoryPath2))
             {
                 System.IO.Directory.Delete(directoryPath2, true);
             }
             string directoryPath3 = Server.MapPath("CUSTOMERS_FILES/LOGOS/TEMP/" + Session["NewUserGuid"] + "/");
-            if (System.IO.Directory.Exists(directoryPath3))
+            if (Session["NewUserGuid"] != null && System.IO.Directory.Exists(directoryPath3))
             {
                 System.IO.Directory.Delete(directoryPath3, true);
             }

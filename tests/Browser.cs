@@ -27,6 +27,12 @@ namespace PELROLIN.Tests
         public string Html { get; private set; }
         public string Path { get; private set; }
 
+        /// <summary>The same page in a browser whose session has expired: it posts back without the cookie.</summary>
+        public Browser WithoutSession()
+        {
+            return new Browser { Html = Html, Path = Path };
+        }
+
         public Browser Get(string path)
         {
             return Send(new HttpRequestMessage(HttpMethod.Get, path));

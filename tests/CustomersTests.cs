@@ -24,6 +24,19 @@ namespace PELROLIN.Tests
             return row.Groups[1].Value;
         }
 
+        /// <summary>A file the server would run is not kept; one named with a quote opens by its name.</summary>
+        private static void ServerPageIsRefusedAndQuotedNameOpens(Browser browser, string upload, string refresh, string grid)
+        {
+            browser.Upload(upload, "notes.aspx", "plain notes");
+            browser.Upload(upload, "O'Neil.txt", "quoted");
+            browser.Click(refresh);
+            Assert.DoesNotContain(">notes.aspx</a>", browser.Html);
+            browser.Link(grid, "O'Neil.txt");
+            Match open = Regex.Match(browser.Html, @"window\.open\('((?:[^'\\]|\\.)*)', '_blank'\)");
+            Assert.True(open.Success, "no whole window.open string on " + browser.Path);
+            Assert.EndsWith("/O'Neil.txt", Regex.Unescape(open.Groups[1].Value));
+        }
+
         [Fact]
         public void NewCustomerWithBuyersAndFileIsListedFoundAndEdited()
         {
@@ -32,7 +45,7 @@ namespace PELROLIN.Tests
             Browser browser = new Browser().Get("/CustomersNew.aspx");
             Assert.Contains("display:none", browser.Tag("panModalPopup"));
             browser.Click("btnSaveBuyer", ("FormCustomerName", name), ("FormCustomerAbbrevation", "CU"),
-                ("FormBuyerName", ann), ("FormBuyerEmail", "ann@example.com"), ("FormBuyerPhone", "555-1"));
+                ("FormBuyerName", ann), ("FormBuyerEmail", "ann@example.com"), ("FormBuyerPhone", ""));
             browser.Click("btnSaveBuyer", ("FormBuyerName", "Bob Buyer"), ("FormBuyerEmail", "bob@example.com"), ("FormBuyerPhone", "555-2"));
             Assert.Contains("<td>Bob Buyer</td>", browser.Html);
             browser.PostBack("GVCustomersBuyers", "DeleteBuyer$1");
@@ -40,6 +53,7 @@ namespace PELROLIN.Tests
             browser.Upload("AsyncFileUploadTaxStatus", "tax-status.txt", "tax status");
             browser.Click("btnRefresh");
             Assert.Contains(">tax-status.txt</a>", browser.Html);
+            ServerPageIsRefusedAndQuotedNameOpens(browser, "AsyncFileUploadTaxStatus", "btnRefresh", "GVFilesTaxStatus");
             browser.Click("btnSave");
             Assert.Contains("Customer Created Successfully!", browser.Alerts());
             Assert.Equal(1, Browser.Rows("CustomersBuyers", "BuyerName", ann));
@@ -54,6 +68,7 @@ namespace PELROLIN.Tests
             Assert.Equal(name, edit.Value("FormCustomerName"));
             Assert.Equal("CU", edit.Value("FormCustomerAbbrevation"));
             Assert.Contains("<td>" + WebUtility.HtmlEncode(ann) + "</td>", edit.Html);
+            Assert.DoesNotContain("&amp;nbsp;", edit.Html);
             Assert.DoesNotContain("<td>Bob Buyer</td>", edit.Html);
             Assert.Contains(">tax-status.txt</a>", edit.Html);
             edit.Click("btnSaveBuyer", ("FormBuyerName", "Cid Buyer"), ("FormBuyerEmail", "cid@example.com"), ("FormBuyerPhone", "555-3"));
@@ -69,6 +84,7 @@ namespace PELROLIN.Tests
             edit.Link("GVFilesLogo", "Delete");
             Assert.DoesNotContain(">logo.png</a>", edit.Html);
             Assert.False(File.Exists(logo));
+            ServerPageIsRefusedAndQuotedNameOpens(edit, "AsyncFileUploadLogo", "btnRefreshLogo", "GVFilesLogo");
             edit.Click("btnSave", ("FormTaxID", "TAX-42"));
             Assert.Contains("Customer Updated Successfully!", edit.Alerts());
 
@@ -90,6 +106,8 @@ namespace PELROLIN.Tests
             Assert.Contains("Customer Name missing!", browser.Alerts());
             Assert.DoesNotContain("<td>NN</td>", new Browser().Get("/Customers.aspx").Html);
 
+            Assert.Equal("/Customers.aspx", browser.WithoutSession().Click("btnBack").Path);
+            Assert.Single(Directory.GetFiles(temp, file, SearchOption.AllDirectories));
             browser.Click("btnBack");
             Assert.Equal("/Customers.aspx", browser.Path);
             Assert.Empty(Directory.GetFiles(temp, file, SearchOption.AllDirectories));
