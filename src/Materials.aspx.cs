@@ -67,18 +67,17 @@ namespace PELROLIN
             {
                 //Search Data
                 DataView dv = (DataView)Session["DVMaterials"];
-                dv.RowFilter = "PartNumber like '%" + txtSearchMaterials.Text.Replace("'", "''") + "%'";
+                dv.RowFilter = "PartNumber like '%" + MaterialsIncome.EscapeLikeValue(txtSearchMaterials.Text) + "%'";
                 GVMaterials.DataSource = dv;
                 GVMaterials.DataBind();
 
-                lblCount.Text = GVMaterials.Rows.Count.ToString();
+                lblCount.Text = dv.Count.ToString();
 
                 int sumQuantity = 0;
 
-                for (int i = 0; i < GVMaterials.Rows.Count; i++)
+                for (int i = 0; i < dv.Count; i++)
                 {
-                    Label lblQuantity = (Label)GVMaterials.Rows[i].Cells[3].Controls[1];
-                    sumQuantity += int.Parse(lblQuantity.Text);
+                    sumQuantity += int.Parse(dv[i]["Quantity"].ToString());
                 }
 
                 lblQuantity.Text = sumQuantity.ToString("N0");
@@ -115,7 +114,9 @@ namespace PELROLIN
         protected void GVMaterials_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             GVMaterials.PageIndex = e.NewPageIndex;
-            BindGrid_Materials();
+            // The view in session keeps the search's filter, so paging stays within the matches.
+            GVMaterials.DataSource = (DataView)Session["DVMaterials"];
+            GVMaterials.DataBind();
         }
     }
 }

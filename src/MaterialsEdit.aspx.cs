@@ -223,7 +223,7 @@ namespace PELROLIN
         private void DeleteCustomerPrice(string IdMaterialsCustomersPrices)
         {
             string connectionstring = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            SqlConnection conn = new SqlConnection(connectionstring);
+            using SqlConnection conn = new SqlConnection(connectionstring);
             conn.Open();
 
             SqlCommand cmd;
@@ -253,7 +253,7 @@ namespace PELROLIN
                 FormCustomerName.Focus();
                 return;
             }
-            if (FormCustomerPrice.Text.Trim() == "")
+            if (!Double.TryParse(FormCustomerPrice.Text, out double customerPrice))
             {
                 ScriptManager.RegisterClientScriptBlock(Page, this.GetType(), "alertMessage", "alert('Price missing!')", true);
                 FormCustomerPrice.Focus();
@@ -261,7 +261,7 @@ namespace PELROLIN
             }
 
             string connectionstring = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            SqlConnection conn = new SqlConnection(connectionstring);
+            using SqlConnection conn = new SqlConnection(connectionstring);
             conn.Open();
 
             SqlCommand cmd;
@@ -269,7 +269,7 @@ namespace PELROLIN
             cmd = new SqlCommand(commandText, conn);
 
             // The price is sent as formatted text; 1234.5 becomes "1,234.50".
-            cmd.Parameters.AddWithValue("@Price", String.Format("{0:#,###,##0.00}", (Double.Parse(FormCustomerPrice.Text.Trim()))));
+            cmd.Parameters.AddWithValue("@Price", String.Format("{0:#,###,##0.00}", customerPrice));
             cmd.Parameters.AddWithValue("@IdMaterial", Session["MaterialID"]);
             cmd.Parameters.AddWithValue("@IdCustomer", FormIdCustomer.Text.Trim());
 
@@ -279,11 +279,11 @@ namespace PELROLIN
 
             conn.Close();
 
-            // Only the Id and price are cleared, so the chosen customer name stays for the next
-            // entry.
+            // The customer and price are cleared, so a customer must be picked for the next entry.
             BindGrid_CustomersPrices();
 
             FormIdCustomer.Text = "";
+            FormCustomerName.Text = "";
             FormCustomerPrice.Text = "";
             
 
@@ -326,9 +326,10 @@ namespace PELROLIN
 
         protected void GVCustomers_PageIndexChanging(object sender, System.Web.UI.WebControls.GridViewPageEventArgs e)
         {
-            // Paging reloads from the database, so the page is taken from an unfiltered list.
+            // Paging rebinds the session view, so the page is taken from the filtered list.
             GVCustomers.PageIndex = e.NewPageIndex;
-            BindGrid_Customers();
+            GVCustomers.DataSource = (DataView)Session["DVCustomers"];
+            GVCustomers.DataBind();
             // Each of these postbacks would close the popup, so it is shown again to keep the user
             // in it.
             ModalPopupExtenderMaterialsEdit.Show();
@@ -346,15 +347,15 @@ namespace PELROLIN
             if (txtSearchCustomer.Text.Trim() != "")
             {
                 DataView dv = (DataView)Session["DVCustomers"];
-                // Single quotes are doubled so names like O'Brien stay inside the filter string
-                // literal. The % on both sides matches the text anywhere in the name; "ac" matches
-                // "Pacific".
-                dv.RowFilter = "CustomerName like '%" + txtSearchCustomer.Text.Replace("'", "''") + "%'";
+                // The text is escaped so names like O'Brien or "A*B" match as typed inside the
+                // filter string literal. The % on both sides matches the text anywhere in the
+                // name; "ac" matches "Pacific".
+                dv.RowFilter = "CustomerName like '%" + MaterialsIncome.EscapeLikeValue(txtSearchCustomer.Text) + "%'";
 
                 GVCustomers.DataSource = dv;
                 GVCustomers.DataBind();
-                // Counts the rows rendered in the grid, which is at most one page of matches.
-                lblCount.Text = GVCustomers.Rows.Count.ToString();
+                // Counts every match, not only the rows on the grid's page.
+                lblCount.Text = dv.Count.ToString();
                 txtSearchCustomer.Focus();
             }
             else
@@ -383,7 +384,7 @@ namespace PELROLIN
         private void DeleteCustomerPartNumber(string IdMaterialsCustomersPartNumbers)
         {
             string connectionstring = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            SqlConnection conn = new SqlConnection(connectionstring);
+            using SqlConnection conn = new SqlConnection(connectionstring);
             conn.Open();
 
             SqlCommand cmd;
@@ -416,7 +417,7 @@ namespace PELROLIN
             }
 
             string connectionstring = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            SqlConnection conn = new SqlConnection(connectionstring);
+            using SqlConnection conn = new SqlConnection(connectionstring);
             conn.Open();
 
             SqlCommand cmd;
@@ -484,7 +485,8 @@ namespace PELROLIN
         protected void GVPNCustomers_PageIndexChanging(object sender, System.Web.UI.WebControls.GridViewPageEventArgs e)
         {
             GVPNCustomers.PageIndex = e.NewPageIndex;
-            BindGrid_PNCustomers();
+            GVPNCustomers.DataSource = (DataView)Session["DVPNCustomers"];
+            GVPNCustomers.DataBind();
             ModalPopupExtenderPNCustomers.Show();
         }
 
@@ -500,12 +502,12 @@ namespace PELROLIN
             if (txtSearchPNCustomer.Text.Trim() != "")
             {
                 DataView dv = (DataView)Session["DVPNCustomers"];
-                // Quotes are doubled to keep the search text inside the RowFilter literal.
-                dv.RowFilter = "CustomerName like '%" + txtSearchPNCustomer.Text.Replace("'", "''") + "%'";
+                // Escaped to keep the search text inside the RowFilter literal, matching as typed.
+                dv.RowFilter = "CustomerName like '%" + MaterialsIncome.EscapeLikeValue(txtSearchPNCustomer.Text) + "%'";
 
                 GVPNCustomers.DataSource = dv;
                 GVPNCustomers.DataBind();
-                lblPNCustomersCount.Text = GVPNCustomers.Rows.Count.ToString();
+                lblPNCustomersCount.Text = dv.Count.ToString();
                 txtSearchPNCustomer.Focus();
             }
             else
@@ -521,8 +523,9 @@ namespace PELROLIN
         protected void FormPrice_TextChanged(object sender, EventArgs e)
         {
             // Reformats on change. "1234.5" becomes "1,234.50", and "1,234.50" parses back to the
-            // same value.
-            FormPrice.Text = String.Format("{0:#,###,##0.00}", (Double.Parse(FormPrice.Text)));
+            // same value. Empty or non-numeric text becomes "0.00", which Save can store.
+            Double.TryParse(FormPrice.Text, out double price);
+            FormPrice.Text = String.Format("{0:#,###,##0.00}", price);
         }
 
 
@@ -560,7 +563,7 @@ namespace PELROLIN
         private void UpdateMaterial()
         {
            string connectionstring = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-           SqlConnection conn = new SqlConnection(connectionstring);
+           using SqlConnection conn = new SqlConnection(connectionstring);
             conn.Open();
 
             SqlCommand cmd;

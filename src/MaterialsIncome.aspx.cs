@@ -167,7 +167,7 @@ namespace PELROLIN
         }
 
         // Escapa o texto para uso em um filtro LIKE do DataView
-        private static string EscapeLikeValue(string value)
+        internal static string EscapeLikeValue(string value)
         {
             // In DataView LIKE, [, ], * and % are wrapped in brackets so they match literally, and
             // ' is doubled. For example, "A*1'" becomes "A[*]1''".

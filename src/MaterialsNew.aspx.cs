@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Data;
+using System.Globalization;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -137,15 +138,15 @@ namespace PELROLIN
             if (txtSearchCustomer.Text.Trim() != "")
             {
                 DataView dv = (DataView)Session["DVCustomers"];
-                // Single quotes are doubled so a name containing an apostrophe still forms a valid
+                // The text is escaped so that quotes, wildcards and brackets match as typed in the
                 // RowFilter literal. The view is the one held in session, so the filter stays on
                 // it until BindGrid_Customers replaces it.
-                dv.RowFilter = "CustomerName like '%" + txtSearchCustomer.Text.Replace("'", "''") + "%'";
+                dv.RowFilter = "CustomerName like '%" + MaterialsIncome.EscapeLikeValue(txtSearchCustomer.Text) + "%'";
 
                 GVCustomers.DataSource = dv;
                 GVCustomers.DataBind();
 
-                lblCount.Text = GVCustomers.Rows.Count.ToString();
+                lblCount.Text = dv.Count.ToString();
                 txtSearchCustomer.Focus();
             }
             else
@@ -199,13 +200,14 @@ namespace PELROLIN
         }
 
         /// <summary>
-        /// The grid is rebound from a fresh query, so paging drops any search filter. The popup is
-        /// shown again because the postback hides it.
+        /// The grid is rebound from the session view, so paging keeps any search filter. The popup
+        /// is shown again because the postback hides it.
         /// </summary>
         protected void GVCustomers_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             GVCustomers.PageIndex = e.NewPageIndex;
-            BindGrid_Customers();
+            GVCustomers.DataSource = (DataView)Session["DVCustomers"];
+            GVCustomers.DataBind();
 
             ModalPopupExtenderMaterialsNew.Show();
         }
@@ -238,7 +240,7 @@ namespace PELROLIN
                 return;
             }
 
-            if (FormCustomerPrice.Text.Trim() == "")
+            if (!double.TryParse(FormCustomerPrice.Text, out double customerPrice))
             {
                 ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Price missing!')", true);
                 FormCustomerPrice.Focus();
@@ -256,8 +258,8 @@ namespace PELROLIN
             dr["CustomerName"] = FormCustomerName.Text;
             // The price is kept as formatted text, and this string is what later gets inserted.
             // For example, 1234.5 becomes "1,234.50" and 0.5 becomes "0.50". The separators follow
-            // the current culture. Empty or non-numeric input makes double.Parse throw.
-            dr["Price"] = String.Format("{0:#,###,##0.00}", double.Parse(FormCustomerPrice.Text));
+            // the current culture. Empty or non-numeric input was stopped above.
+            dr["Price"] = String.Format("{0:#,###,##0.00}", customerPrice);
 
             //ADD ROW TO THE TABLE
             dtCustomerPrices.Rows.Add(dr);
@@ -277,8 +279,9 @@ namespace PELROLIN
         protected void FormPrice_TextChanged(object sender, EventArgs e)
         {
             // Reformats the price on change, e.g. 1234.5 becomes "1,234.50". Empty or non-numeric
-            // text makes double.Parse throw.
-            FormPrice.Text = String.Format("{0:#,###,##0.00}", double.Parse(FormPrice.Text));
+            // text becomes "0.00", as a blank price is saved as 0.
+            double.TryParse(FormPrice.Text, out double price);
+            FormPrice.Text = String.Format("{0:#,###,##0.00}", price);
         }
 
         /// <summary>
@@ -325,7 +328,7 @@ namespace PELROLIN
             {
                 String connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
 
-                SqlConnection connection = new SqlConnection(connectionString);
+                using SqlConnection connection = new SqlConnection(connectionString);
                 connection.Open();
 
                 SqlCommand command;
@@ -353,7 +356,7 @@ namespace PELROLIN
             {
                 String connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
 
-                SqlConnection connection = new SqlConnection(connectionString);
+                using SqlConnection connection = new SqlConnection(connectionString);
                 connection.Open();
 
                 SqlCommand command;
@@ -375,7 +378,7 @@ namespace PELROLIN
         {
             String connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
 
-            SqlConnection connection = new SqlConnection(connectionString);
+            using SqlConnection connection = new SqlConnection(connectionString);
             connection.Open();
 
             SqlCommand command;
@@ -418,14 +421,14 @@ namespace PELROLIN
             if (txtSearchPNCustomer.Text.Trim() != "")
             {
                 DataView dv = (DataView)Session["DVPNCustomers"];
-                // Quotes are doubled as in the price popup's search. This filter applies only to
-                // the part-number customer view.
-                dv.RowFilter = "CustomerName like '%" + txtSearchPNCustomer.Text.Replace("'", "''") + "%'";
+                // Escaped as in the price popup's search. This filter applies only to the
+                // part-number customer view.
+                dv.RowFilter = "CustomerName like '%" + MaterialsIncome.EscapeLikeValue(txtSearchPNCustomer.Text) + "%'";
 
                 GVPNCustomers.DataSource = dv;
                 GVPNCustomers.DataBind();
 
-                lblPNCustomersCount.Text = GVPNCustomers.Rows.Count.ToString();
+                lblPNCustomersCount.Text = dv.Count.ToString();
                 txtSearchPNCustomer.Focus();
             }
             else
@@ -473,12 +476,13 @@ namespace PELROLIN
         }
 
         /// <summary>
-        /// Rebinding from the database clears any search filter while changing pages.
+        /// Rebinding from the session view keeps any search filter while changing pages.
         /// </summary>
         protected void GVPNCustomers_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             GVPNCustomers.PageIndex = e.NewPageIndex;
-            BindGrid_PNCustomers();
+            GVPNCustomers.DataSource = (DataView)Session["DVPNCustomers"];
+            GVPNCustomers.DataBind();
 
             ModalPopupExtenderPNCustomers.Show();
         }
@@ -543,9 +547,10 @@ namespace PELROLIN
 
         protected void FormQuantity_TextChanged(object sender, EventArgs e)
         {
-            // Quantity is shown with group separators and no decimals, so 1234 becomes "1,234" and
-            // 1234.6 rounds to "1,235". Empty or non-numeric text makes double.Parse throw.
-            FormQuantity.Text = String.Format("{0:#,###,##0}", double.Parse(FormQuantity.Text));
+            // Quantity is a whole number shown with group separators, so 1234 becomes "1,234".
+            // Empty, fractional or non-numeric text becomes "0", as a blank quantity is saved as 0.
+            int.TryParse(FormQuantity.Text, NumberStyles.Integer | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out int quantity);
+            FormQuantity.Text = String.Format("{0:#,###,##0}", quantity);
         }
     }
 }

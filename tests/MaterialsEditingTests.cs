@@ -69,6 +69,9 @@ namespace PELROLIN.Tests
             PickCustomer(edit, "btnSearch", "txtSearchCustomer", "GVCustomers", "PanelSelectCustomers", customer);
             edit.Click("btnAddCustomerPrice", ("FormCustomerPrice", "30"));
             Assert.Contains("<td>30.00</td>", edit.Html);
+            edit.Click("btnAddCustomerPrice", ("FormCustomerPrice", "40"));
+            Assert.Contains("Select a Customer!", edit.Alerts());
+            Assert.DoesNotContain("<td>40.00</td>", edit.Html);
             edit.Link("GVCustomersPrices", "Delete");
             Assert.DoesNotContain("<td>10.00</td>", edit.Html);
             PickCustomer(edit, "btnSearchPNCustomer", "txtSearchPNCustomer", "GVPNCustomers", "PanelPNCustomers", customer);
@@ -76,10 +79,44 @@ namespace PELROLIN.Tests
             Assert.Contains("<td>CPN-2</td>", edit.Html);
             edit.Link("GVCustomersPartNumbers", "Delete");
             Assert.DoesNotContain("<td>CPN-1</td>", edit.Html);
+            edit.PostBack("FormPrice", "", ("FormPrice", "n/a"));
+            Assert.Equal("0.00", edit.Value("FormPrice"));
             edit.Click("btnSave", ("FormDescription", "Bolt, stainless"));
             Assert.Contains("Material Updated Successfully!", edit.Alerts());
 
             Assert.Contains("<td>Bolt, stainless</td>", new Browser().Get("/Materials.aspx").Click("btnSearch", ("txtSearchMaterials", part)).Html);
+        }
+
+        [Fact]
+        public void PriceOrQuantityThatIsNotANumberIsTakenAsZeroOrRefused()
+        {
+            string customer = "Price Co " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            CustomersTests.CreateCustomer(customer);
+            Browser browser = new Browser().Get("/MaterialsNew.aspx");
+            browser.PostBack("FormPrice", "", ("FormPrice", "abc"));
+            Assert.Equal("0.00", browser.Value("FormPrice"));
+            browser.PostBack("FormQuantity", "", ("FormQuantity", "abc"));
+            Assert.Equal("0", browser.Value("FormQuantity"));
+            PickCustomer(browser, "btnSearch", "txtSearchCustomer", "GVCustomers", "PanelSelectCustomers", customer);
+            browser.Click("btnAddCustomerPrice", ("FormCustomerPrice", "ten"));
+            Assert.Contains("Price missing!", browser.Alerts());
+        }
+
+        [Fact]
+        public void SearchCountsAllMatchesAndPagingKeepsTheSearch()
+        {
+            string tag = "PG-" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
+            for (int i = 1; i <= 11; i++) CreateMaterial(tag + "-" + i.ToString("00"), i.ToString());
+            CreateMaterial("DECOY-" + tag.Substring(3), "100");
+
+            Browser list = new Browser().Get("/Materials.aspx").Click("btnSearch", ("txtSearchMaterials", tag));
+            Assert.Equal("11", list.Text("lblCount"));
+            Assert.Equal("66", list.Text("lblQuantity"));
+            list.PostBack("GVMaterials", "Page$2");
+            Assert.Contains("<td>" + tag + "-11</td>", list.Html);
+            Assert.DoesNotContain("<td>" + tag + "-01</td>", list.Html);
+            Assert.DoesNotContain("<td>DECOY-", list.Html);
+            Assert.Equal("11", list.Text("lblCount"));
         }
 
         [Fact]
