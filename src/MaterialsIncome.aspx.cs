@@ -13,14 +13,15 @@ namespace PELROLIN
     public partial class MaterialsIncome : System.Web.UI.Page
     {
         /// <summary>
-        /// The grid rebinds on every request, postbacks included, so each search or page change
-        /// starts from a fresh query.
+        /// The grid is filled on the first request only. Postbacks keep the grid as shown, so a
+        /// search's filter stays and a row command reads the row the user clicked.
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
-            // A RowFilter set by btnSearch_Click is lost on the next postback because this reload
-            // makes a new DataView.
-            BindGrid_MaterialsIncome();
+            if (!IsPostBack)
+            {
+                BindGrid_MaterialsIncome();
+            }
         }
 
         /// <summary>
@@ -116,8 +117,8 @@ namespace PELROLIN
         }
 
         /// <summary>
-        /// Rebinding after setting PageIndex shows the unfiltered list, so any active search is
-        /// dropped when paging.
+        /// Rebinding the view kept in session after setting PageIndex keeps any active search when
+        /// paging.
         /// </summary>
         protected void GVMaterials_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
@@ -125,7 +126,8 @@ namespace PELROLIN
             GVMaterials.PageIndex = e.NewPageIndex;
 
             // Exibe a grid
-            BindGrid_MaterialsIncome();
+            GVMaterials.DataSource = (DataView)Session["DVMaterialsIncome"];
+            GVMaterials.DataBind();
         }
 
         protected void btnNewMaterial_Click(object sender, EventArgs e)
@@ -146,12 +148,10 @@ namespace PELROLIN
 
                 // Atualiza o GridView
                 GVMaterials.DataSource = dvMaterialsIncome;
-                // GVMaterials.Rows counts only the rows on the visible page, so with paging the
-                // count is at most the page size and not the total matches.
                 GVMaterials.DataBind();
 
-                // Atualiza a label de contagem
-                lblCount.Text = GVMaterials.Rows.Count.ToString();
+                // Atualiza a label de contagem: every match, not only the rows on the visible page
+                lblCount.Text = dvMaterialsIncome.Count.ToString();
 
                 // Retorna o foco para a caixa de texto
                 txtSearchMaterial.Focus();

@@ -11,6 +11,7 @@ using System.Web.UI.HtmlControls;
 using AjaxControlToolkit;
 using System.IO;
 using System.Linq;
+using System.Globalization;
 
 namespace PELROLIN
 {
@@ -148,7 +149,7 @@ namespace PELROLIN
         private void AddInventory(string IdMaterial)
         {
             string connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            SqlConnection cnn = new SqlConnection(connectionString);
+            using SqlConnection cnn = new SqlConnection(connectionString);
             cnn.Open();
 
             SqlCommand cmd;
@@ -186,7 +187,7 @@ namespace PELROLIN
         private void InsertMaterial()
         {
             string connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            SqlConnection cnn = new SqlConnection(connectionString);
+            using SqlConnection cnn = new SqlConnection(connectionString);
             cnn.Open();
 
             SqlCommand cmd;
@@ -222,7 +223,7 @@ namespace PELROLIN
             for (int i = 0; i <= GVMaterialsRequests.Rows.Count - 1; i++)
             {
                 string connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-                SqlConnection cnn = new SqlConnection(connectionString);
+                using SqlConnection cnn = new SqlConnection(connectionString);
                 cnn.Open();
 
                 SqlCommand cmd;
@@ -250,7 +251,8 @@ namespace PELROLIN
         protected void GVSuppliers_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             GVSuppliers.PageIndex = e.NewPageIndex;
-            BindGrid_Suppliers();
+            GVSuppliers.DataSource = (DataView)Session["DVSuppliers"];
+            GVSuppliers.DataBind();
             ModalPopupExtenderSuppliers.Show();
         }
 
@@ -281,11 +283,11 @@ namespace PELROLIN
             {
                 //Search Data
                 DataView dv = (DataView)Session["DVSuppliers"];
-                dv.RowFilter = "SupplierName like '%" + txtSearchSupplier.Text.Replace("'", "''") + "%'";
+                dv.RowFilter = "SupplierName like '%" + MaterialsIncome.EscapeLikeValue(txtSearchSupplier.Text) + "%'";
                 GVSuppliers.DataSource = dv;
                 GVSuppliers.DataBind();
 
-                lblCount.Text = GVSuppliers.Rows.Count.ToString();
+                lblCount.Text = dv.Count.ToString();
 
                 txtSearchSupplier.Focus();
             }
@@ -311,11 +313,11 @@ namespace PELROLIN
             {
                 //Search Data
                 DataView dv = (DataView)Session["DVMaterials"];
-                dv.RowFilter = "PartNumber like '%" + txtSearchMaterial.Text.Replace("'", "''") + "%'";
+                dv.RowFilter = "PartNumber like '%" + MaterialsIncome.EscapeLikeValue(txtSearchMaterial.Text) + "%'";
                 GVMaterials.DataSource = dv;
                 GVMaterials.DataBind();
 
-                lblCountMaterials.Text = GVMaterials.Rows.Count.ToString();
+                lblCountMaterials.Text = dv.Count.ToString();
 
                 txtSearchMaterial.Focus();
             }
@@ -358,7 +360,8 @@ namespace PELROLIN
         protected void GVMaterials_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             GVMaterials.PageIndex = e.NewPageIndex;
-            BindGrid_Materials();
+            GVMaterials.DataSource = (DataView)Session["DVMaterials"];
+            GVMaterials.DataBind();
             ModalPopupExtenderMaterials.Show();
         }
 
@@ -369,6 +372,7 @@ namespace PELROLIN
 
         protected void AsyncFileUploadCustomsEntryDocument_UploadedComplete(object sender, AsyncFileUploadEventArgs e)
         {
+            if (!Uploads.Allowed(e.FileName)) return;
             var folderPath = Server.MapPath("MATERIALS_INCOME_FILES/TEMP/" + Session["NewCustomsEntryDocumentGuid"]?.ToString() + "/");
 
             if (!(System.IO.Directory.Exists(folderPath)))
@@ -409,7 +413,7 @@ namespace PELROLIN
         {
             if (e.CommandName == "OpenCustomsEntryDocument")
             {
-                string clientScript = "window.open('/MATERIALS_INCOME_FILES/TEMP/" + Session["NewCustomsEntryDocumentGuid"]?.ToString() + "/" + e.CommandArgument?.ToString() + "', '_blank');";
+                string clientScript = "window.open('/MATERIALS_INCOME_FILES/TEMP/" + Session["NewCustomsEntryDocumentGuid"]?.ToString() + "/" + HttpUtility.JavaScriptStringEncode(e.CommandArgument?.ToString()) + "', '_blank');";
                 ScriptManager.RegisterClientScriptBlock(UpdatePanelMaterialIncomeNew, UpdatePanelMaterialIncomeNew.GetType(), "Open", clientScript, true);
             }
 
@@ -429,7 +433,9 @@ namespace PELROLIN
         }
         protected void FormQuantity_TextChanged(object sender, EventArgs e)
         {
-            FormQuantity.Text = string.Format("{0:#,###,##0}", double.Parse(FormQuantity.Text));
+            // A whole number with group separators; empty, fractional or non-numeric text is 0.
+            int.TryParse(FormQuantity.Text, NumberStyles.Integer | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out int quantity);
+            FormQuantity.Text = string.Format("{0:#,###,##0}", quantity);
         }
     }
 }

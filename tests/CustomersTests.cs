@@ -25,7 +25,7 @@ namespace PELROLIN.Tests
         }
 
         /// <summary>A file the server would run is not kept; one named with a quote opens by its name.</summary>
-        private static void ServerPageIsRefusedAndQuotedNameOpens(Browser browser, string upload, string refresh, string grid)
+        internal static void ServerPageIsRefusedAndQuotedNameOpens(Browser browser, string upload, string refresh, string grid)
         {
             browser.Upload(upload, "notes.aspx", "plain notes");
             browser.Upload(upload, "O'Neil.txt", "quoted");

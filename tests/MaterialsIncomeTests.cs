@@ -36,6 +36,7 @@ namespace PELROLIN.Tests
             browser.Upload("AsyncFileUploadCustomsEntryDocument", "customs.pdf", "customs entry");
             browser.Click("btnRefresh");
             Assert.Contains(">customs.pdf</a>", browser.Html);
+            CustomersTests.ServerPageIsRefusedAndQuotedNameOpens(browser, "AsyncFileUploadCustomsEntryDocument", "btnRefresh", "GVFilesCustomsEntryDocument");
             browser.Click("btnSave");
 
             Assert.Equal("/MaterialsIncome.aspx", browser.Path);
@@ -62,11 +63,34 @@ namespace PELROLIN.Tests
             SuppliersTests.CreateSupplier(supplier, "B-" + tag);
             browser = RecordIncome(part, supplier, "1000");
             Assert.Equal("1,000", browser.Value("FormQuantity"));
+            browser.PostBack("FormQuantity", "", ("FormQuantity", "2.5"));
+            Assert.Equal("0", browser.Value("FormQuantity"));
+            browser.PostBack("FormQuantity", "", ("FormQuantity", "1,000"));
             browser.Click("btnSave");
             Assert.Contains("<td>1000</td>", browser.Html);
 
             Browser materials = new Browser().Get("/Materials.aspx").Click("btnSearch", ("txtSearchMaterials", part));
             Assert.Equal("2,234", materials.Text("lblQuantity"));
+        }
+
+        [Fact]
+        public void SearchCountsAllMatchesAndPagingKeepsTheSearch()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
+            string part = "PGI-" + tag, decoy = "DECOY-" + tag, supplier = "Paging Supplier " + tag;
+            MaterialsEditingTests.CreateMaterial(part, "0");
+            MaterialsEditingTests.CreateMaterial(decoy, "0");
+            SuppliersTests.CreateSupplier(supplier, "P-" + tag);
+            RecordIncome(decoy, supplier, "1").Click("btnSave");
+            for (int i = 1; i <= 11; i++) RecordIncome(part, supplier, "1").Click("btnSave", ("FormImportNo", "IMP-" + i));
+
+            Browser list = new Browser().Get("/MaterialsIncome.aspx").Click("btnSearch", ("txtSearchMaterial", part));
+            Assert.Equal("11", list.Text("lblCount"));
+            list.PostBack("GVMaterials", "Page$2");
+            Assert.Contains("<td>IMP-1</td>", list.Html);
+            Assert.DoesNotContain("<td>IMP-11</td>", list.Html);
+            Assert.DoesNotContain("<td>" + decoy + "</td>", list.Html);
+            Assert.Equal("11", list.Text("lblCount"));
         }
 
         [Fact]
