@@ -29,6 +29,13 @@ namespace PELROLIN
         }
         private void BindGrid_Sales()
         {
+            DateTime dateFrom, dateTo;
+            if (!DateTime.TryParse(dtFrom.Text, out dateFrom) || !DateTime.TryParse(dtTo.Text, out dateTo))
+            {
+                ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Invalid date!')", true);
+                return;
+            }
+
             string _connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
             using (SqlConnection conn = new SqlConnection(_connectionString))
             {
@@ -55,16 +62,17 @@ namespace PELROLIN
                             cmd.Parameters.AddWithValue("@PaymentStatus", ddlPaymentStatus.SelectedValue);
                             // From is set to midnight and To to 23:59:59 so the whole of the To
                             // day is included. If both boxes hold the same day, the page shows
-                            // that day's records.
-                            cmd.Parameters.AddWithValue("@From", DateTime.Parse(dtFrom.Text).Date.Year.ToString() + "-" + DateTime.Parse(dtFrom.Text).Date.Month.ToString() + "-" + DateTime.Parse(dtFrom.Text).Date.Day.ToString() + " 00:00:00");
-                            cmd.Parameters.AddWithValue("@To", DateTime.Parse(dtTo.Text).Date.Year.ToString() + "-" + DateTime.Parse(dtTo.Text).Date.Month.ToString() + "-" + DateTime.Parse(dtTo.Text).Date.Day.ToString() + " 23:59:59");
+                            // that day's records. They go as dates, so the server's date format
+                            // setting cannot swap day and month.
+                            cmd.Parameters.AddWithValue("@From", dateFrom.Date);
+                            cmd.Parameters.AddWithValue("@To", dateTo.Date.AddDays(1).AddSeconds(-1));
                         }
                         else
                         {
                             SQLCMD += " WHERE IdCustomer = @IdCustomer AND (S.CreationDate >= @From AND S.CreationDate <= @To)";
                             cmd.Parameters.AddWithValue("@IdCustomer", ddlCustomers.SelectedValue);
-                            cmd.Parameters.AddWithValue("@From", DateTime.Parse(dtFrom.Text).Date.Year.ToString() + "-" + DateTime.Parse(dtFrom.Text).Date.Month.ToString() + "-" + DateTime.Parse(dtFrom.Text).Date.Day.ToString() + " 00:00:00");
-                            cmd.Parameters.AddWithValue("@To", DateTime.Parse(dtTo.Text).Date.Year.ToString() + "-" + DateTime.Parse(dtTo.Text).Date.Month.ToString() + "-" + DateTime.Parse(dtTo.Text).Date.Day.ToString() + " 23:59:59");
+                            cmd.Parameters.AddWithValue("@From", dateFrom.Date);
+                            cmd.Parameters.AddWithValue("@To", dateTo.Date.AddDays(1).AddSeconds(-1));
                         }
                     }
                     else
@@ -73,14 +81,14 @@ namespace PELROLIN
                         {
                             SQLCMD += " WHERE PaymentStatus=@PaymentStatus AND (S.CreationDate >= @From AND S.CreationDate <= @To)";
                             cmd.Parameters.AddWithValue("@PaymentStatus", ddlPaymentStatus.SelectedValue);
-                            cmd.Parameters.AddWithValue("@From", DateTime.Parse(dtFrom.Text).Date.Year.ToString() + "-" + DateTime.Parse(dtFrom.Text).Date.Month.ToString() + "-" + DateTime.Parse(dtFrom.Text).Date.Day.ToString() + " 00:00:00");
-                            cmd.Parameters.AddWithValue("@To", DateTime.Parse(dtTo.Text).Date.Year.ToString() + "-" + DateTime.Parse(dtTo.Text).Date.Month.ToString() + "-" + DateTime.Parse(dtTo.Text).Date.Day.ToString() + " 23:59:59");
+                            cmd.Parameters.AddWithValue("@From", dateFrom.Date);
+                            cmd.Parameters.AddWithValue("@To", dateTo.Date.AddDays(1).AddSeconds(-1));
                         }
                         else
                         {
                             SQLCMD += " WHERE (S.CreationDate >= @From AND S.CreationDate <= @To)";
-                            cmd.Parameters.AddWithValue("@From", DateTime.Parse(dtFrom.Text).Date.Year.ToString() + "-" + DateTime.Parse(dtFrom.Text).Date.Month.ToString() + "-" + DateTime.Parse(dtFrom.Text).Date.Day.ToString() + " 00:00:00");
-                            cmd.Parameters.AddWithValue("@To", DateTime.Parse(dtTo.Text).Date.Year.ToString() + "-" + DateTime.Parse(dtTo.Text).Date.Month.ToString() + "-" + DateTime.Parse(dtTo.Text).Date.Day.ToString() + " 23:59:59");
+                            cmd.Parameters.AddWithValue("@From", dateFrom.Date);
+                            cmd.Parameters.AddWithValue("@To", dateTo.Date.AddDays(1).AddSeconds(-1));
                         }
                     }
 

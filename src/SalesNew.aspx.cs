@@ -74,10 +74,10 @@ namespace PELROLIN
             if (txtSearchCustomer.Text.Trim() != "")
             {
                 DataView dv = (DataView)Session["DVCustomers"];
-                dv.RowFilter = "CustomerName like '%" + txtSearchCustomer.Text.Replace("'", "''") + "%'";
+                dv.RowFilter = "CustomerName like '%" + MaterialsIncome.EscapeLikeValue(txtSearchCustomer.Text) + "%'";
                 GVSelectCustomers.DataSource = dv;
                 GVSelectCustomers.DataBind();
-                lblCountCustomers.Text = GVSelectCustomers.Rows.Count.ToString();
+                lblCountCustomers.Text = dv.Count.ToString();
                 txtSearchCustomer.Focus();
             }
             else
@@ -144,7 +144,8 @@ namespace PELROLIN
         protected void GVSelectCustomers_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             GVSelectCustomers.PageIndex = e.NewPageIndex;
-            BindGrid_SelectCustomers();
+            GVSelectCustomers.DataSource = (DataView)Session["DVCustomers"];
+            GVSelectCustomers.DataBind();
             ModalPopupExtenderSelectCustomers.Show();
         }
 
@@ -177,10 +178,10 @@ namespace PELROLIN
             if (txtSearchMaterial.Text.Trim() != "")
             {
                 DataView dv = (DataView)Session["DVMaterials"];
-                dv.RowFilter = "PartNumber like '%" + txtSearchMaterial.Text.Replace("'", "''") + "%'";
+                dv.RowFilter = "PartNumber like '%" + MaterialsIncome.EscapeLikeValue(txtSearchMaterial.Text) + "%'";
                 GVSelectMaterials.DataSource = dv;
                 GVSelectMaterials.DataBind();
-                lblCountMaterials.Text = GVSelectMaterials.Rows.Count.ToString();
+                lblCountMaterials.Text = dv.Count.ToString();
                 txtSearchMaterial.Focus();
             }
             else
@@ -298,7 +299,8 @@ namespace PELROLIN
         protected void GVSelectMaterials_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             GVSelectMaterials.PageIndex = e.NewPageIndex;
-            BindGrid_SelectMaterials();
+            GVSelectMaterials.DataSource = (DataView)Session["DVMaterials"];
+            GVSelectMaterials.DataBind();
             ModalPopupExtenderSelectMaterials.Show();
         }
 
@@ -462,6 +464,20 @@ namespace PELROLIN
 
         protected void btnAddMaterial_Click(object sender, EventArgs e)
         {
+            if (!double.TryParse(FormQuantity.Text, out double quantity))
+            {
+                ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Quantity missing!')", true);
+                FormQuantity.Focus();
+                return;
+            }
+
+            if (!double.TryParse(FormPrice.Text, out double price))
+            {
+                ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Price missing!')", true);
+                FormPrice.Focus();
+                return;
+            }
+
             DataTable dtSaleItemsH = (DataTable)Session["dtMaterialsIncomeSelected"];
             int i = 0;
             DataTable dtSaleItems = (DataTable)Session["dtSaleItems"];
@@ -472,8 +488,8 @@ namespace PELROLIN
             drSaleItems["PartNumberCustomer"] = FormPartNumberCustomer.Text.Trim();
             drSaleItems["Description"] = dtSaleItemsH.Rows[i]["Description"].ToString();
             drSaleItems["Quantity"] = FormQuantity.Text.Trim();
-            drSaleItems["Price"] = string.Format("{0:#,###,##0.00}", double.Parse(FormPrice.Text.Trim()));
-            drSaleItems["Subtotal"] = string.Format("{0:#,###,##0.00}", double.Parse(FormQuantity.Text.Trim()) * double.Parse(FormPrice.Text.Trim()));
+            drSaleItems["Price"] = string.Format("{0:#,###,##0.00}", price);
+            drSaleItems["Subtotal"] = string.Format("{0:#,###,##0.00}", quantity * price);
             
             dtSaleItems.Rows.Add(drSaleItems);
             Session["dtSaleItems"] = dtSaleItems;
@@ -690,7 +706,7 @@ namespace PELROLIN
                 Label lblQuantity = (Label)item.FindControl("ListlblQuantity");
 
                 string connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-                SqlConnection conn = new SqlConnection(connectionString);
+                using SqlConnection conn = new SqlConnection(connectionString);
                 conn.Open();
 
                 SqlCommand cmd;
@@ -707,7 +723,7 @@ namespace PELROLIN
         private void InsertSalesHeader()
         {
             string connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            SqlConnection conn = new SqlConnection(connectionString);
+            using SqlConnection conn = new SqlConnection(connectionString);
             conn.Open();
 
             SqlCommand cmd;
@@ -752,7 +768,7 @@ namespace PELROLIN
                 DataTable dtMaterialsIncomeSelected = (DataTable)Session["dtSaleItemsMaterialsIncome"];
                 
                 string connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-                SqlConnection conn = new SqlConnection(connectionString);
+                using SqlConnection conn = new SqlConnection(connectionString);
                 conn.Open();
 
                 SqlCommand cmd;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using System.Web;
 using System.Web.UI;
@@ -234,13 +235,13 @@ namespace PELROLIN
             if (txtSearchCustomer.Text.Trim() != "")
             {
                 DataView dv = (DataView)Session["DVCustomers"];
-                // Single quotes are doubled so a name such as O'Neil stays a valid RowFilter
-                // literal. The filter is set on the DataView stored in session, so it stays on
-                // that view until BindGrid_Customers replaces it.
-                dv.RowFilter = "CustomerName like '%" + txtSearchCustomer.Text.Replace("'", "''") + "%'";
+                // The text is escaped so a name such as O'Neil or A*B matches as typed in the
+                // RowFilter literal. The filter is set on the DataView stored in session, so it
+                // stays on that view until BindGrid_Customers replaces it.
+                dv.RowFilter = "CustomerName like '%" + MaterialsIncome.EscapeLikeValue(txtSearchCustomer.Text) + "%'";
                 GVCustomers.DataSource = dv;
                 GVCustomers.DataBind();
-                lblCount.Text = GVCustomers.Rows.Count.ToString();
+                lblCount.Text = dv.Count.ToString();
                 txtSearchCustomer.Focus();
             }
             else
@@ -302,8 +303,9 @@ namespace PELROLIN
         {
             GVCustomers.PageIndex = e.NewPageIndex;
 
-            // Reload Grid
-            BindGrid_Customers();
+            // Reload Grid from the view in session, which keeps the search
+            GVCustomers.DataSource = (DataView)Session["DVCustomers"];
+            GVCustomers.DataBind();
             ModalPopupExtenderCustomersSalesNew.Show();
         }
 
@@ -313,12 +315,12 @@ namespace PELROLIN
             if (txtSearchMaterial.Text.Trim() != "")
             {
                 DataView dv = (DataView)Session["DVMaterials"];
-                // Same quote doubling as the customer search. The filter matches PartNumber
-                // anywhere in the text.
-                dv.RowFilter = "PartNumber like '%" + txtSearchMaterial.Text.Replace("'", "''") + "%'";
+                // Escaped as in the customer search. The filter matches PartNumber anywhere in
+                // the text.
+                dv.RowFilter = "PartNumber like '%" + MaterialsIncome.EscapeLikeValue(txtSearchMaterial.Text) + "%'";
                 GVMaterials.DataSource = dv;
                 GVMaterials.DataBind();
-                lblCountMaterials.Text = GVMaterials.Rows.Count.ToString();
+                lblCountMaterials.Text = dv.Count.ToString();
                 txtSearchMaterial.Focus();
             }
             else
@@ -376,10 +378,15 @@ namespace PELROLIN
                 BindGrid_Materials();
                 ModalPopupExtenderMaterials.Hide();
                 // A lot can be picked only once a material is set. The price can be edited from
-                // now on, while quantity waits for the lot.
+                // now on, while quantity and adding wait for a lot of this material.
                 btnSelectMaterialIncome.Enabled = true;
                 FormQuantity.Enabled = false;
                 FormPrice.Enabled = true;
+                btnAddMaterial.Enabled = false;
+                if (GVMaterialsIncomeSelected.Rows.Count > 0)
+                {
+                    RemoveMaterialIncome();
+                }
 
                 // Bind GVMaterialsIncome
                 BindGrid_MaterialsIncome();
@@ -454,8 +461,9 @@ namespace PELROLIN
         {
             GVMaterials.PageIndex = e.NewPageIndex;
 
-            // Reload Grid
-            BindGrid_Materials();
+            // Reload Grid from the view in session, which keeps the search
+            GVMaterials.DataSource = (DataView)Session["DVMaterials"];
+            GVMaterials.DataBind();
             ModalPopupExtenderMaterials.Show();
         }
 
@@ -548,6 +556,20 @@ namespace PELROLIN
         /// </summary>
         protected void btnAddMaterial_Click(object sender, EventArgs e)
         {
+            if (!double.TryParse(FormQuantity.Text, out double quantity))
+            {
+                ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Quantity missing!')", true);
+                FormQuantity.Focus();
+                return;
+            }
+
+            if (!double.TryParse(FormPrice.Text, out double price))
+            {
+                ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Price missing!')", true);
+                FormPrice.Focus();
+                return;
+            }
+
             // DataTables and row
             DataTable dtMaterialsIncome = (DataTable)Session["DTMaterialsIncome"];
             // This is the row index saved when the lot was picked in GVMaterialsIncome_RowCommand.
@@ -583,9 +605,10 @@ namespace PELROLIN
             drow["ModifiedDate"] = dtMaterialsIncome.Rows[MaterialIncomeRowIndex]["ModifiedDate"].ToString();
             drow["QuotationNo"] = FormQuotationNo.Text.Trim();
             drow["AdditionalComments"] = FormAdditionalComments.Text.Trim();
-            // The commission text must parse as a number. It is stored with grouping and two
-            // decimals, so 1234.5 becomes "1,234.50".
-            drow["AmountOfCommissionsToPay"] = string.Format("{0:#,###,##0.00}", double.Parse(FormAmountOfCommissionsToPay.Text.Trim()));
+            // The commission is stored with grouping and two decimals, so 1234.5 becomes
+            // "1,234.50"; an empty or non-numeric commission is 0.00.
+            double.TryParse(FormAmountOfCommissionsToPay.Text, out double commissions);
+            drow["AmountOfCommissionsToPay"] = string.Format("{0:#,###,##0.00}", commissions);
             drow["SalesmanSalesCommission"] = FormSalesmanSalesCommission.Text.Trim();
             dtMaterialsAdded.Rows.Add(drow);
             Session["dtMaterialsAdded"] = dtMaterialsAdded;
@@ -607,7 +630,7 @@ namespace PELROLIN
             // The subtotal is quantity times price, and both may already hold grouping commas from
             // the TextChanged handlers. For example, "3" times "1,250.00" gives "3,750.00". That
             // formatted text is what the total, tax and insert steps parse back later.
-            drQPow["Subtotal"] = string.Format("{0:#,###,##0.00}", double.Parse(FormQuantity.Text.Trim()) * double.Parse(FormPrice.Text.Trim()));
+            drQPow["Subtotal"] = string.Format("{0:#,###,##0.00}", quantity * price);
             dtQP.Rows.Add(drQPow);
             Session["dtQPAdded"] = dtQP;
             GVQP.DataSource = dtQP;
@@ -664,15 +687,18 @@ namespace PELROLIN
 
         protected void FormQuantity_TextChanged(object sender, EventArgs e)
         {
-            // The quantity is reformatted with grouping and no decimals, so "1234.6" shows as
-            // "1,235". Text that is not a number throws here.
-            FormQuantity.Text = string.Format("{0:#,###,##0}", double.Parse(FormQuantity.Text));
+            // The quantity is a whole number reformatted with grouping, so "1234" shows as "1,234".
+            // Fractional text or text that is not a number shows as 0.
+            int.TryParse(FormQuantity.Text, NumberStyles.Integer | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out int quantity);
+            FormQuantity.Text = string.Format("{0:#,###,##0}", quantity);
         }
 
         protected void FormPrice_TextChanged(object sender, EventArgs e)
         {
             // The price is shown with grouping and two decimals, so "1250" becomes "1,250.00".
-            FormPrice.Text = string.Format("{0:#,###,##0.00}", double.Parse(FormPrice.Text));
+            // Text that is not a number shows as 0.00.
+            double.TryParse(FormPrice.Text, out double price);
+            FormPrice.Text = string.Format("{0:#,###,##0.00}", price);
         }
 
         /// <summary>
@@ -788,7 +814,7 @@ namespace PELROLIN
             {
                 //Connect DB  
                 string conn = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-                SqlConnection conDB = new SqlConnection(conn);
+                using SqlConnection conDB = new SqlConnection(conn);
                 conDB.Open();
 
                 // Create a UPDATE command 
@@ -807,17 +833,19 @@ namespace PELROLIN
         }
 
         /// <summary>
-        /// Writes one Sales row per added item, linked to the header id. The Cells[n] indexes
-        /// follow the column order of GVMaterialsAdded and GVQP in the markup, so reordering grid
-        /// columns changes which value lands in which field.
+        /// Writes one Sales row per added item, linked to the header id. The lot's values come
+        /// from the session table that GVMaterialsAdded shows, as typed: grid cells hold
+        /// HTML-encoded text and "&nbsp;" for an empty value. The GVQP Cells[n] indexes follow
+        /// its column order in the markup.
         /// </summary>
         private void InsertSales(string IdSalesHeader)
         {
+            DataTable dtMaterialsAdded = (DataTable)Session["dtMaterialsAdded"];
             for (int i = 0; i <= GVMaterialsAdded.Rows.Count - 1; i++)
             {
                 //Connect DB  
                 string conn = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-                SqlConnection conDB = new SqlConnection(conn);
+                using SqlConnection conDB = new SqlConnection(conn);
                 conDB.Open();
 
                 // Create a INSERT command 
@@ -827,10 +855,10 @@ namespace PELROLIN
                 // IdSalesHeader comes from the SCOPE_IDENTITY value that InsertSalesHeader stored
                 // in session.
                 DBCommand.Parameters.AddWithValue("@IdSalesHeader", IdSalesHeader);
-                DBCommand.Parameters.AddWithValue("@ImportNo", GVMaterialsAdded.Rows[i].Cells[9].Text);
-                DBCommand.Parameters.AddWithValue("@QuotationNo", GVMaterialsAdded.Rows[i].Cells[19].Text);
-                DBCommand.Parameters.AddWithValue("@IdMaterial", GVMaterialsAdded.Rows[i].Cells[1].Text);
-                DBCommand.Parameters.AddWithValue("@PartNumber", GVMaterialsAdded.Rows[i].Cells[2].Text);
+                DBCommand.Parameters.AddWithValue("@ImportNo", dtMaterialsAdded.Rows[i]["ImportNo"].ToString());
+                DBCommand.Parameters.AddWithValue("@QuotationNo", dtMaterialsAdded.Rows[i]["QuotationNo"].ToString());
+                DBCommand.Parameters.AddWithValue("@IdMaterial", dtMaterialsAdded.Rows[i]["IdMaterial"].ToString());
+                DBCommand.Parameters.AddWithValue("@PartNumber", dtMaterialsAdded.Rows[i]["PartNumber"].ToString());
                 // Quantity, price and subtotal are sent as their formatted grid text, grouping
                 // included.
                 DBCommand.Parameters.AddWithValue("@Quantity", GVQP.Rows[i].Cells[3].Text);
@@ -845,21 +873,21 @@ namespace PELROLIN
                 // The invoiced total is the subtotal plus its 16% tax: 1,000.00 becomes 1,160.00.
                 DBCommand.Parameters.AddWithValue("@TotalInvoiced", (double.Parse(GVQP.Rows[i].Cells[5].Text) * 0.16) + double.Parse(GVQP.Rows[i].Cells[5].Text));
                 DBCommand.Parameters.AddWithValue("@ExpensesRecordedForAccounting", "");
-                DBCommand.Parameters.AddWithValue("@AmountOfCommissionsToPay", GVMaterialsAdded.Rows[i].Cells[21].Text);
-                DBCommand.Parameters.AddWithValue("@SalesmanSalesCommission", GVMaterialsAdded.Rows[i].Cells[22].Text);
-                DBCommand.Parameters.AddWithValue("@AdditionalComments", GVMaterialsAdded.Rows[i].Cells[20].Text);
-                DBCommand.Parameters.AddWithValue("@IdSupplier", GVMaterialsAdded.Rows[i].Cells[12].Text);
-                DBCommand.Parameters.AddWithValue("@SupplierName", GVMaterialsAdded.Rows[i].Cells[13].Text);
-                DBCommand.Parameters.AddWithValue("@TaxID", GVMaterialsAdded.Rows[i].Cells[14].Text);
-                DBCommand.Parameters.AddWithValue("@ConditionOfGoods", GVMaterialsAdded.Rows[i].Cells[6].Text);
+                DBCommand.Parameters.AddWithValue("@AmountOfCommissionsToPay", dtMaterialsAdded.Rows[i]["AmountOfCommissionsToPay"].ToString());
+                DBCommand.Parameters.AddWithValue("@SalesmanSalesCommission", dtMaterialsAdded.Rows[i]["SalesmanSalesCommission"].ToString());
+                DBCommand.Parameters.AddWithValue("@AdditionalComments", dtMaterialsAdded.Rows[i]["AdditionalComments"].ToString());
+                DBCommand.Parameters.AddWithValue("@IdSupplier", dtMaterialsAdded.Rows[i]["IdSupplier"].ToString());
+                DBCommand.Parameters.AddWithValue("@SupplierName", dtMaterialsAdded.Rows[i]["SupplierName"].ToString());
+                DBCommand.Parameters.AddWithValue("@TaxID", dtMaterialsAdded.Rows[i]["TaxId"].ToString());
+                DBCommand.Parameters.AddWithValue("@ConditionOfGoods", dtMaterialsAdded.Rows[i]["ConditionOfGoods"].ToString());
                 DBCommand.Parameters.AddWithValue("@FractionTariff", "");
-                DBCommand.Parameters.AddWithValue("@ImportDocType", GVMaterialsAdded.Rows[i].Cells[5].Text);
+                DBCommand.Parameters.AddWithValue("@ImportDocType", dtMaterialsAdded.Rows[i]["ImportDocType"].ToString());
                 DBCommand.Parameters.AddWithValue("@CommonDescription", "");
-                DBCommand.Parameters.AddWithValue("@BrandUsed", GVMaterialsAdded.Rows[i].Cells[7].Text);
+                DBCommand.Parameters.AddWithValue("@BrandUsed", dtMaterialsAdded.Rows[i]["BrandUsed"].ToString());
                 DBCommand.Parameters.AddWithValue("@IdCustomsEntryDocument", "0");
-                DBCommand.Parameters.AddWithValue("@CarrierImport", GVMaterialsAdded.Rows[i].Cells[15].Text);
-                DBCommand.Parameters.AddWithValue("@CarrierLocal", GVMaterialsAdded.Rows[i].Cells[16].Text);
-                DBCommand.Parameters.AddWithValue("@SerialNo", GVMaterialsAdded.Rows[i].Cells[8].Text);
+                DBCommand.Parameters.AddWithValue("@CarrierImport", dtMaterialsAdded.Rows[i]["ImportCarrier"].ToString());
+                DBCommand.Parameters.AddWithValue("@CarrierLocal", dtMaterialsAdded.Rows[i]["LocalCarrier"].ToString());
+                DBCommand.Parameters.AddWithValue("@SerialNo", dtMaterialsAdded.Rows[i]["SerialNumber"].ToString());
                 DBCommand.Parameters.AddWithValue("@CreationDate", DateTime.Now);
                 DBCommand.Parameters.AddWithValue("@ModifiedDate", DateTime.Now);
                 DBCommand.ExecuteNonQuery();
@@ -876,7 +904,7 @@ namespace PELROLIN
         {
             //Connect DB  
             string conn = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            SqlConnection conDB = new SqlConnection(conn);
+            using SqlConnection conDB = new SqlConnection(conn);
             conDB.Open();
 
             // Create a INSERT command 

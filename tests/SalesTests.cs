@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace PELROLIN.Tests
@@ -45,6 +46,8 @@ namespace PELROLIN.Tests
             PickMaterialAndLot(browser, part);
             Assert.Equal("25.00", browser.Value("FormPrice"));
             Assert.Equal(part + "-C", browser.Value("FormPartNumberCustomer"));
+            browser.Click("btnAddMaterial", ("FormQuantity", ""));
+            Assert.Contains("Quantity missing!", browser.Alerts());
             browser.Click("btnAddMaterial", ("FormQuantity", "2"), ("FormQuotationNo", "Q-" + tag));
             PickMaterialAndLot(browser, part);
             browser.Click("btnAddMaterial", ("FormQuantity", "1"));
@@ -74,6 +77,8 @@ namespace PELROLIN.Tests
             Assert.Equal("1", sales.Text("lblCount"));
             sales.PostBack("dtFrom", "", ("dtFrom", Yesterday()), ("dtTo", Yesterday()));
             Assert.Equal("0", sales.Text("lblCount"));
+            sales.PostBack("dtFrom", "", ("dtFrom", ""));
+            Assert.Contains("Invalid date!", sales.Alerts());
 
             Browser materials = new Browser().Get("/Materials.aspx").Click("btnSearch", ("txtSearchMaterials", part));
             Assert.Equal("10", materials.Text("lblQuantity"));
@@ -92,6 +97,26 @@ namespace PELROLIN.Tests
             Assert.Contains(">PAID</a>", payment.Html);
             Assert.Contains("color:Green", payment.Html);
             Assert.Contains("<td>FOLIO-" + tag + "</td>", payment.Html);
+        }
+
+        [Fact]
+        public void LotChosenOnTheSecondPageIsTheOneSelected()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
+            string customer = "Lot Customer " + tag, part = "LOT-" + tag, supplier = "Lot Supplier " + tag;
+            CustomersTests.CreateCustomer(customer);
+            MaterialsEditingTests.CreateMaterial(part, "0");
+            SuppliersTests.CreateSupplier(supplier, "L-" + tag);
+            for (int i = 1; i <= 11; i++) MaterialsIncomeTests.RecordIncome(part, supplier, "1").Click("btnSave", ("FormImportNo", "IMP-" + i));
+
+            Browser browser = new Browser().Get("/SalesNew.aspx");
+            PickCustomer(browser, customer);
+            browser.Click("btnSearchMaterial", ("txtSearchMaterial", part));
+            browser.Link("GVSelectMaterials", part);
+            browser.PostBack("GVSelectMaterialsIncome", "Page$2");
+            browser.Link("GVSelectMaterialsIncome", "Select");
+            string selected = Regex.Match(browser.Html, "GVMaterialsIncomeSelected\".*?</table>", RegexOptions.Singleline).Value;
+            Assert.Contains("<td>IMP-1</td>", selected);
         }
 
         [Fact]
