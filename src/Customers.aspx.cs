@@ -59,10 +59,10 @@ namespace PELROLIN
             if (txtSearchCustomer.Text.Trim() != "")
             {
                 DataView dv = (DataView)Session["DVCustomers"];
-                dv.RowFilter = "CustomerName like '%" + txtSearchCustomer.Text.Replace("'", "''") + "%'";
+                dv.RowFilter = "CustomerName like '%" + MaterialsIncome.EscapeLikeValue(txtSearchCustomer.Text) + "%'";
                 GVCustomers.DataSource = dv;
                 GVCustomers.DataBind();
-                lblCount.Text = GVCustomers.Rows.Count.ToString();
+                lblCount.Text = dv.Count.ToString();
                 txtSearchCustomer.Focus();
             }
             else
@@ -94,7 +94,8 @@ namespace PELROLIN
         protected void GVCustomers_PageIndexChanging(object sender, System.Web.UI.WebControls.GridViewPageEventArgs e)
         {
             GVCustomers.PageIndex = e.NewPageIndex;
-            BindGrid_Customers();
+            GVCustomers.DataSource = (DataView)Session["DVCustomers"];
+            GVCustomers.DataBind();
         }
     }
 

@@ -145,6 +145,12 @@ namespace PELROLIN
                         System.Data.DataTable dt = new System.Data.DataTable();
                         adp.Fill(dt);
 
+                        // A missing or expired CustomerID gives no rows: back to the list.
+                        if (dt.Rows.Count == 0)
+                        {
+                            Response.Redirect("/Customers.aspx");
+                        }
+
                         FormCustomerID.Text = dt.Rows[0]["Id"].ToString();
                         FormCustomerName.Text = dt.Rows[0]["CustomerName"].ToString();
                         FormCustomerAbbrevation.Text = dt.Rows[0]["CustomerAbbrevation"].ToString();

@@ -175,8 +175,8 @@ namespace PELROLIN
             {
                 using (SqlCommand cmd = new SqlCommand())
                 {
-                    // Expects exactly one row. With no match, Rows[0] throws and the form stays
-                    // empty.
+                    // Expects exactly one row. With no match (a missing or expired MaterialID) the
+                    // page returns to the list.
                     string query = "SELECT * FROM Materials WHERE Id=@Id";
                     cmd.Parameters.AddWithValue("@Id", Session["MaterialID"]);
                     cmd.CommandText = query;
@@ -186,6 +186,10 @@ namespace PELROLIN
                         DataTable dt = new DataTable();
                         adpt.Fill(dt);
 
+                        if (dt.Rows.Count == 0)
+                        {
+                            Response.Redirect("/Materials.aspx");
+                        }
 
                         FormMaterialID.Text = dt.Rows[0]["Id"].ToString();
                         FormPartNumber.Text = dt.Rows[0]["PartNumber"].ToString();

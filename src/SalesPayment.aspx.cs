@@ -68,7 +68,7 @@ namespace PELROLIN
         private void UpdatePayment()
         {
             string connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            SqlConnection conn = new SqlConnection(connectionString);
+            using SqlConnection conn = new SqlConnection(connectionString);
             conn.Open();
 
             SqlCommand cmd;

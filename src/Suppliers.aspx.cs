@@ -59,10 +59,10 @@ namespace PELROLIN
             if (txtSearchSupplier.Text.Trim() != "")
             {
                 DataView dv = (DataView)Session["DVSuppliers"];
-                dv.RowFilter = "SupplierName like '%" + txtSearchSupplier.Text.Replace("'", "''") + "%'";
+                dv.RowFilter = "SupplierName like '%" + MaterialsIncome.EscapeLikeValue(txtSearchSupplier.Text) + "%'";
                 GVSuppliers.DataSource = dv;
                 GVSuppliers.DataBind();
-                lblCount.Text = GVSuppliers.Rows.Count.ToString();
+                lblCount.Text = dv.Count.ToString();
                 txtSearchSupplier.Focus();
             }
             else
@@ -94,7 +94,8 @@ namespace PELROLIN
         protected void GVSuppliers_PageIndexChanging(object sender, System.Web.UI.WebControls.GridViewPageEventArgs e)
         {
             GVSuppliers.PageIndex = e.NewPageIndex;
-            BindGrid_Suppliers();
+            GVSuppliers.DataSource = (DataView)Session["DVSuppliers"];
+            GVSuppliers.DataBind();
         }
     }
 

@@ -63,10 +63,14 @@ namespace PELROLIN
                         // Preenche o DataTable
                         sda.Fill(dt);
 
+                        // A missing or expired SupplierID gives no rows: back to the list.
+                        if (dt.Rows.Count == 0)
+                        {
+                            Response.Redirect("/Suppliers.aspx");
+                        }
+
                         // Preenche o Form
                         FormSupplierID.Text = dt.Rows[0]["Id"].ToString();
-                        // Takes rows[0] without a check, so a missing or expired SupplierID gives
-                        // no rows and IndexOutOfRangeException.
                         FormSupplierName.Text = dt.Rows[0]["SupplierName"].ToString();
                         FormSupplierAbbrevation.Text = dt.Rows[0]["SupplierAbbrevation"].ToString();
                         FormTaxID.Text = dt.Rows[0]["TaxID"].ToString();
@@ -136,8 +140,8 @@ namespace PELROLIN
         protected void btnSaveSeller_Click(object sender, EventArgs e)
         {
             string cs = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            // If ExecuteNonQuery throws, Close is never reached and the connection stays open.
-            SqlConnection conn = new SqlConnection(cs);
+            // The using declaration closes the connection even if ExecuteNonQuery throws.
+            using SqlConnection conn = new SqlConnection(cs);
             conn.Open();
 
             SqlCommand cmd = default(SqlCommand);
@@ -192,7 +196,7 @@ namespace PELROLIN
             string cs = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
             // IdSeller is passed as a string; SQL Server converts it to the column type, and
             // non-numeric text makes the command fail.
-            SqlConnection conn = new SqlConnection(cs);
+            using SqlConnection conn = new SqlConnection(cs);
             conn.Open();
 
             // Declara as variaveis
@@ -253,7 +257,7 @@ namespace PELROLIN
             // A missing SupplierID makes @Id null, so WHERE Id = NULL matches no row and the
             // update silently does nothing.
             string cs = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            SqlConnection conn = new SqlConnection(cs);
+            using SqlConnection conn = new SqlConnection(cs);
             conn.Open();
 
             // Declara as variaveis

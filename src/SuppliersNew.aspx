@@ -27,9 +27,9 @@
             </asp:Panel>
             <asp:GridView ID="GVSuppliersSellers" runat="server" AutoGenerateColumns="false" OnRowCommand="GVSuppliersSellers_RowCommand">
                 <Columns>
-                    <asp:BoundField DataField="SellerName" HeaderText="Name" HtmlEncode="false" />
-                    <asp:BoundField DataField="SellerEmail" HeaderText="Email" HtmlEncode="false" />
-                    <asp:BoundField DataField="SellerPhone" HeaderText="Phone" HtmlEncode="false" />
+                    <asp:BoundField DataField="SellerName" HeaderText="Name" />
+                    <asp:BoundField DataField="SellerEmail" HeaderText="Email" />
+                    <asp:BoundField DataField="SellerPhone" HeaderText="Phone" />
                     <asp:ButtonField CommandName="DeleteSeller" Text="Delete" />
                 </Columns>
             </asp:GridView>

@@ -18,7 +18,7 @@ namespace PELROLIN
         {
             if (!IsPostBack)
             {
-                // Column names must match the GridView bindings and the cell order read back in
+                // Column names must match the GridView bindings and the columns read back in
                 // InsertSellers: name, email, phone.
                 DataTable DTSellers = new DataTable();
                 DTSellers.Columns.Add("SellerName");
@@ -135,9 +135,8 @@ namespace PELROLIN
         {
             // Faz a conex„o
             string cs = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
-            // The connection is closed by hand, so an exception from ExecuteScalar leaves it open
-            // until garbage collection.
-            SqlConnection conn = new SqlConnection(cs);
+            // The using declaration closes the connection even if ExecuteScalar throws.
+            using SqlConnection conn = new SqlConnection(cs);
             conn.Open();
 
             // Declara as variaveis
@@ -210,11 +209,13 @@ namespace PELROLIN
         }
 
         /// <summary>
-        /// Reads sellers from the rendered grid rows, not from the Session DataTable, so the grid
-        /// must be bound with the current rows by this point.
+        /// Reads sellers from the Session DataTable the grid shows, as typed: the grid's cells hold
+        /// "&nbsp;" for an empty value.
         /// </summary>
         private void InsertSellers(string IdSupplier)
         {
+            DataTable DTSellers = (DataTable)Session["dtSellers"];
+
             // Loop de execuÁ„o de inser√ß√£o de Vendedores
             for (int i = 0; i <= GVSuppliersSellers.Rows.Count - 1; i++)
             {
@@ -223,7 +224,7 @@ namespace PELROLIN
                 string cs = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
                 // Opens a separate connection for each seller row; with no transaction, a failure
                 // part way leaves the supplier and earlier sellers saved.
-                SqlConnection conn = new SqlConnection(cs);
+                using SqlConnection conn = new SqlConnection(cs);
                 conn.Open();
 
                 // Declara as variaveis
@@ -245,9 +246,9 @@ namespace PELROLIN
                 cmd = new SqlCommand(sSQLcmd, conn);
 
                 // Atualiza os valores dos parametros
-                cmd.Parameters.AddWithValue("@SellerName", GVSuppliersSellers.Rows[i].Cells[0].Text);
-                cmd.Parameters.AddWithValue("@SellerEmail", GVSuppliersSellers.Rows[i].Cells[1].Text);
-                cmd.Parameters.AddWithValue("@SellerPhone", GVSuppliersSellers.Rows[i].Cells[2].Text);
+                cmd.Parameters.AddWithValue("@SellerName", DTSellers.Rows[i]["SellerName"].ToString());
+                cmd.Parameters.AddWithValue("@SellerEmail", DTSellers.Rows[i]["SellerEmail"].ToString());
+                cmd.Parameters.AddWithValue("@SellerPhone", DTSellers.Rows[i]["SellerPhone"].ToString());
                 cmd.Parameters.AddWithValue("@IdSupplier", IdSupplier);
 
                 // Executa o cÛdigo

@@ -23,7 +23,7 @@ namespace PELROLIN.Tests
             Browser browser = new Browser().Get("/SuppliersNew.aspx");
             browser.Click("btnSaveSeller", ("FormSupplierName", name), ("FormSupplierAbbrevation", "SP"), ("FormCountry", "Mexico"),
                 ("FormSellerName", "Sam Seller"), ("FormSellerEmail", "sam@example.com"), ("FormSellerPhone", "1"));
-            browser.Click("btnSaveSeller", ("FormSellerName", tom), ("FormSellerEmail", "tom@example.com"), ("FormSellerPhone", "2"));
+            browser.Click("btnSaveSeller", ("FormSellerName", tom), ("FormSellerEmail", "tom@example.com"), ("FormSellerPhone", ""));
             browser.PostBack("GVSuppliersSellers", "DeleteSeller$0");
             Assert.DoesNotContain("<td>Sam Seller</td>", browser.Html);
             browser.Click("btnSave");
@@ -37,6 +37,7 @@ namespace PELROLIN.Tests
             Assert.Equal("Mexico", browser.Value("FormCountry"));
             Assert.Contains("readonly", browser.Tag("FormCreationDate"));
             Assert.Contains("<td>" + WebUtility.HtmlEncode(tom) + "</td>", browser.Html);
+            Assert.DoesNotContain("&amp;nbsp;", browser.Html);
             Assert.DoesNotContain("<td>Sam Seller</td>", browser.Html);
             browser.Click("btnSaveSeller", ("FormSellerName", "Uma Seller"), ("FormSellerEmail", "uma@example.com"), ("FormSellerPhone", "3"));
             browser.Link("GVSuppliersSellers", "Delete");
@@ -45,6 +46,29 @@ namespace PELROLIN.Tests
             browser.Click("btnSave", ("FormTaxID", "SUP-TAX-9"));
             Assert.Equal("/Suppliers.aspx", browser.Path);
             Assert.Contains("<td>SUP-TAX-9</td>", browser.Click("btnSearch", ("txtSearchSupplier", name)).Html);
+        }
+
+        [Fact]
+        public void SearchCountsAllMatchesAndPagingKeepsTheSearch()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            for (int i = 1; i <= 11; i++) CreateSupplier("Pager " + tag + " " + i.ToString("00"), "PG-" + i);
+            CreateSupplier("Decoy " + tag, "DECOY");
+
+            Browser list = new Browser().Get("/Suppliers.aspx").Click("btnSearch", ("txtSearchSupplier", "Pager " + tag));
+            Assert.Equal("11", list.Text("lblCount"));
+            list.PostBack("GVSuppliers", "Page$2");
+            Assert.Contains("<td>Pager " + tag + " 11</td>", list.Html);
+            Assert.DoesNotContain("<td>Decoy " + tag + "</td>", list.Html);
+            Assert.Equal("11", list.Text("lblCount"));
+        }
+
+        [Fact]
+        public void EditPagesWithoutAChosenRecordReturnToTheirList()
+        {
+            Assert.Equal("/Suppliers.aspx", new Browser().Get("/SuppliersEdit.aspx").Path);
+            Assert.Equal("/Customers.aspx", new Browser().Get("/CustomersEdit.aspx").Path);
+            Assert.Equal("/Materials.aspx", new Browser().Get("/MaterialsEdit.aspx").Path);
         }
 
         [Fact]
