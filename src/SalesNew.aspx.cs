@@ -253,8 +253,8 @@ namespace PELROLIN
                     cmd.CommandText = strSQL;
                     cmd.Connection = con;
 
-                    cmd.Parameters.AddWithValue("@IdMaterial", @MaterialID);
-                    cmd.Parameters.AddWithValue("@IdCustomer", @CustomerID);
+                    cmd.Parameters.AddWithValue("@IdMaterial", MaterialID);
+                    cmd.Parameters.AddWithValue("@IdCustomer", CustomerID);
 
                     using (SqlDataAdapter sda = new SqlDataAdapter(cmd))
                     {
@@ -280,8 +280,8 @@ namespace PELROLIN
                     cmd.CommandText = strSQL;
                     cmd.Connection = con;
 
-                    cmd.Parameters.AddWithValue("@IdMaterial", @MaterialID);
-                    cmd.Parameters.AddWithValue("@IdCustomer", @CustomerID);
+                    cmd.Parameters.AddWithValue("@IdMaterial", MaterialID);
+                    cmd.Parameters.AddWithValue("@IdCustomer", CustomerID);
 
                     using (SqlDataAdapter sda = new SqlDataAdapter(cmd))
                     {
@@ -382,8 +382,7 @@ namespace PELROLIN
                         sda.Fill(dt);
                         DataView dv = dt.DefaultView;
                         Session["DVMaterialsIncome"] = dv;
-                        DataTable dt2 = dt;
-                        Session["DTMaterialsIncome"] = dt2;
+                        Session["DTMaterialsIncome"] = dt;
                         GVSelectMaterialsIncome.DataSource = dv;
                         GVSelectMaterialsIncome.DataBind();
                         lblCountMaterialIncomes.Text = dt.Rows.Count.ToString();
@@ -404,32 +403,32 @@ namespace PELROLIN
                 int idRow = int.Parse(e.CommandArgument.ToString());
                 Session["MaterialIncomeRowIndex"] = idRow;
                 DataTable dt = (DataTable)Session["DTMaterialsIncome"];
-                DataTable dtSaleItems = (DataTable)Session["dtMaterialsIncomeSelected"];
-                DataRow drSaleItems = dtSaleItems.NewRow();
-                drSaleItems["Id"] = dt.Rows[idRow]["Id"].ToString();
-                drSaleItems["IdMaterial"] = dt.Rows[idRow]["IdMaterial"].ToString();
-                drSaleItems["PartNumber"] = dt.Rows[idRow]["PartNumber"].ToString();
-                drSaleItems["Description"] = dt.Rows[idRow]["Description"].ToString();
-                drSaleItems["ImportDocType"] = dt.Rows[idRow]["ImportDocType"].ToString();
-                drSaleItems["Quantity"] = dt.Rows[idRow]["Quantity"].ToString();
-                drSaleItems["ConditionOfGoods"] = dt.Rows[idRow]["ConditionOfGoods"].ToString();
-                drSaleItems["BrandUsed"] = dt.Rows[idRow]["BrandUsed"].ToString();
-                drSaleItems["SerialNumber"] = dt.Rows[idRow]["SerialNumber"].ToString();
-                drSaleItems["ImportNo"] = dt.Rows[idRow]["ImportNo"].ToString();
-                drSaleItems["LocalNo"] = dt.Rows[idRow]["LocalNo"].ToString();
-                drSaleItems["DateIncomming"] = dt.Rows[idRow]["DateIncomming"].ToString();
-                drSaleItems["IdSupplier"] = dt.Rows[idRow]["IdSupplier"].ToString();
-                drSaleItems["SupplierName"] = dt.Rows[idRow]["SupplierName"].ToString();
-                drSaleItems["TaxId"] = dt.Rows[idRow]["TaxId"].ToString();
-                drSaleItems["ImportCarrier"] = dt.Rows[idRow]["ImportCarrier"].ToString();
-                drSaleItems["LocalCarrier"] = dt.Rows[idRow]["LocalCarrier"].ToString();
-                drSaleItems["AWBTrackingNo"] = dt.Rows[idRow]["AWBTrackingNo"].ToString();
-                drSaleItems["BillLadingNo"] = dt.Rows[idRow]["BillLadingNo"].ToString();
-                drSaleItems["CreationDate"] = dt.Rows[idRow]["CreationDate"].ToString();
-                drSaleItems["ModifiedDate"] = dt.Rows[idRow]["ModifiedDate"].ToString();
-                dtSaleItems.Rows.Add(drSaleItems);
-                Session["dtMaterialsIncomeSelected"] = dtSaleItems;
-                GVMaterialsIncomeSelected.DataSource = dtSaleItems;
+                DataTable dtMaterialsIncomeSelected = (DataTable)Session["dtMaterialsIncomeSelected"];
+                DataRow drMaterialsIncomeSelected = dtMaterialsIncomeSelected.NewRow();
+                drMaterialsIncomeSelected["Id"] = dt.Rows[idRow]["Id"].ToString();
+                drMaterialsIncomeSelected["IdMaterial"] = dt.Rows[idRow]["IdMaterial"].ToString();
+                drMaterialsIncomeSelected["PartNumber"] = dt.Rows[idRow]["PartNumber"].ToString();
+                drMaterialsIncomeSelected["Description"] = dt.Rows[idRow]["Description"].ToString();
+                drMaterialsIncomeSelected["ImportDocType"] = dt.Rows[idRow]["ImportDocType"].ToString();
+                drMaterialsIncomeSelected["Quantity"] = dt.Rows[idRow]["Quantity"].ToString();
+                drMaterialsIncomeSelected["ConditionOfGoods"] = dt.Rows[idRow]["ConditionOfGoods"].ToString();
+                drMaterialsIncomeSelected["BrandUsed"] = dt.Rows[idRow]["BrandUsed"].ToString();
+                drMaterialsIncomeSelected["SerialNumber"] = dt.Rows[idRow]["SerialNumber"].ToString();
+                drMaterialsIncomeSelected["ImportNo"] = dt.Rows[idRow]["ImportNo"].ToString();
+                drMaterialsIncomeSelected["LocalNo"] = dt.Rows[idRow]["LocalNo"].ToString();
+                drMaterialsIncomeSelected["DateIncomming"] = dt.Rows[idRow]["DateIncomming"].ToString();
+                drMaterialsIncomeSelected["IdSupplier"] = dt.Rows[idRow]["IdSupplier"].ToString();
+                drMaterialsIncomeSelected["SupplierName"] = dt.Rows[idRow]["SupplierName"].ToString();
+                drMaterialsIncomeSelected["TaxId"] = dt.Rows[idRow]["TaxId"].ToString();
+                drMaterialsIncomeSelected["ImportCarrier"] = dt.Rows[idRow]["ImportCarrier"].ToString();
+                drMaterialsIncomeSelected["LocalCarrier"] = dt.Rows[idRow]["LocalCarrier"].ToString();
+                drMaterialsIncomeSelected["AWBTrackingNo"] = dt.Rows[idRow]["AWBTrackingNo"].ToString();
+                drMaterialsIncomeSelected["BillLadingNo"] = dt.Rows[idRow]["BillLadingNo"].ToString();
+                drMaterialsIncomeSelected["CreationDate"] = dt.Rows[idRow]["CreationDate"].ToString();
+                drMaterialsIncomeSelected["ModifiedDate"] = dt.Rows[idRow]["ModifiedDate"].ToString();
+                dtMaterialsIncomeSelected.Rows.Add(drMaterialsIncomeSelected);
+                Session["dtMaterialsIncomeSelected"] = dtMaterialsIncomeSelected;
+                GVMaterialsIncomeSelected.DataSource = dtMaterialsIncomeSelected;
                 GVMaterialsIncomeSelected.DataBind();
 
                 FormQuantity.Enabled = true;
@@ -446,12 +445,12 @@ namespace PELROLIN
 
         protected void RemoveMaterialsIncomeSelected()
         {
-            DataTable dtSaleItems = (DataTable)Session["dtMaterialsIncomeSelected"];
-            DataRow drSaleItems = dtSaleItems.Rows[0];
-            dtSaleItems.Rows.Remove(drSaleItems);
+            DataTable dtMaterialsIncomeSelected = (DataTable)Session["dtMaterialsIncomeSelected"];
+            DataRow drMaterialsIncomeSelected = dtMaterialsIncomeSelected.Rows[0];
+            dtMaterialsIncomeSelected.Rows.Remove(drMaterialsIncomeSelected);
 
-            Session["dtMaterialsIncomeSelected"] = dtSaleItems;
-            GVMaterialsIncomeSelected.DataSource = dtSaleItems;
+            Session["dtMaterialsIncomeSelected"] = dtMaterialsIncomeSelected;
+            GVMaterialsIncomeSelected.DataSource = dtMaterialsIncomeSelected;
             GVMaterialsIncomeSelected.DataBind();
         }
 
@@ -478,15 +477,14 @@ namespace PELROLIN
                 return;
             }
 
-            DataTable dtSaleItemsH = (DataTable)Session["dtMaterialsIncomeSelected"];
-            int i = 0;
+            DataTable dtMaterialsIncomeSelected = (DataTable)Session["dtMaterialsIncomeSelected"];
             DataTable dtSaleItems = (DataTable)Session["dtSaleItems"];
             DataRow drSaleItems = dtSaleItems.NewRow();
-            drSaleItems["IdMaterialIncome"] = dtSaleItemsH.Rows[i]["Id"].ToString();
-            drSaleItems["IdMaterial"] = dtSaleItemsH.Rows[i]["IdMaterial"].ToString();
-            drSaleItems["PartNumber"] = dtSaleItemsH.Rows[i]["PartNumber"].ToString();
+            drSaleItems["IdMaterialIncome"] = dtMaterialsIncomeSelected.Rows[0]["Id"].ToString();
+            drSaleItems["IdMaterial"] = dtMaterialsIncomeSelected.Rows[0]["IdMaterial"].ToString();
+            drSaleItems["PartNumber"] = dtMaterialsIncomeSelected.Rows[0]["PartNumber"].ToString();
             drSaleItems["PartNumberCustomer"] = FormPartNumberCustomer.Text.Trim();
-            drSaleItems["Description"] = dtSaleItemsH.Rows[i]["Description"].ToString();
+            drSaleItems["Description"] = dtMaterialsIncomeSelected.Rows[0]["Description"].ToString();
             drSaleItems["Quantity"] = FormQuantity.Text.Trim();
             drSaleItems["Price"] = string.Format("{0:#,###,##0.00}", price);
             drSaleItems["Subtotal"] = string.Format("{0:#,###,##0.00}", quantity * price);
@@ -498,25 +496,25 @@ namespace PELROLIN
 
             DataTable dtSaleItemsMaterialsIncome = (DataTable)Session["dtSaleItemsMaterialsIncome"];
             DataRow drSaleItemsMaterialsIncome = dtSaleItemsMaterialsIncome.NewRow();
-            drSaleItemsMaterialsIncome["Id"] = dtSaleItemsH.Rows[i]["Id"].ToString();
-            drSaleItemsMaterialsIncome["IdMaterial"] = dtSaleItemsH.Rows[i]["IdMaterial"].ToString();
-            drSaleItemsMaterialsIncome["PartNumber"] = dtSaleItemsH.Rows[i]["PartNumber"].ToString();
-            drSaleItemsMaterialsIncome["Description"] = dtSaleItemsH.Rows[i]["Description"].ToString();
-            drSaleItemsMaterialsIncome["ImportDocType"] = dtSaleItemsH.Rows[i]["ImportDocType"].ToString();
-            drSaleItemsMaterialsIncome["Quantity"] = dtSaleItemsH.Rows[i]["Quantity"].ToString();
-            drSaleItemsMaterialsIncome["ConditionOfGoods"] = dtSaleItemsH.Rows[i]["ConditionOfGoods"].ToString();
-            drSaleItemsMaterialsIncome["BrandUsed"] = dtSaleItemsH.Rows[i]["BrandUsed"].ToString();
-            drSaleItemsMaterialsIncome["SerialNumber"] = dtSaleItemsH.Rows[i]["SerialNumber"].ToString();
-            drSaleItemsMaterialsIncome["ImportNo"] = dtSaleItemsH.Rows[i]["ImportNo"].ToString();
-            drSaleItemsMaterialsIncome["LocalNo"] = dtSaleItemsH.Rows[i]["LocalNo"].ToString();
-            drSaleItemsMaterialsIncome["DateIncomming"] = dtSaleItemsH.Rows[i]["DateIncomming"].ToString();
-            drSaleItemsMaterialsIncome["IdSupplier"] = dtSaleItemsH.Rows[i]["IdSupplier"].ToString();
-            drSaleItemsMaterialsIncome["SupplierName"] = dtSaleItemsH.Rows[i]["SupplierName"].ToString();
-            drSaleItemsMaterialsIncome["TaxId"] = dtSaleItemsH.Rows[i]["TaxId"].ToString();
-            drSaleItemsMaterialsIncome["ImportCarrier"] = dtSaleItemsH.Rows[i]["ImportCarrier"].ToString();
-            drSaleItemsMaterialsIncome["LocalCarrier"] = dtSaleItemsH.Rows[i]["LocalCarrier"].ToString();
-            drSaleItemsMaterialsIncome["AWBTrackingNo"] = dtSaleItemsH.Rows[i]["AWBTrackingNo"].ToString();
-            drSaleItemsMaterialsIncome["BillLadingNo"] = dtSaleItemsH.Rows[i]["BillLadingNo"].ToString();
+            drSaleItemsMaterialsIncome["Id"] = dtMaterialsIncomeSelected.Rows[0]["Id"].ToString();
+            drSaleItemsMaterialsIncome["IdMaterial"] = dtMaterialsIncomeSelected.Rows[0]["IdMaterial"].ToString();
+            drSaleItemsMaterialsIncome["PartNumber"] = dtMaterialsIncomeSelected.Rows[0]["PartNumber"].ToString();
+            drSaleItemsMaterialsIncome["Description"] = dtMaterialsIncomeSelected.Rows[0]["Description"].ToString();
+            drSaleItemsMaterialsIncome["ImportDocType"] = dtMaterialsIncomeSelected.Rows[0]["ImportDocType"].ToString();
+            drSaleItemsMaterialsIncome["Quantity"] = dtMaterialsIncomeSelected.Rows[0]["Quantity"].ToString();
+            drSaleItemsMaterialsIncome["ConditionOfGoods"] = dtMaterialsIncomeSelected.Rows[0]["ConditionOfGoods"].ToString();
+            drSaleItemsMaterialsIncome["BrandUsed"] = dtMaterialsIncomeSelected.Rows[0]["BrandUsed"].ToString();
+            drSaleItemsMaterialsIncome["SerialNumber"] = dtMaterialsIncomeSelected.Rows[0]["SerialNumber"].ToString();
+            drSaleItemsMaterialsIncome["ImportNo"] = dtMaterialsIncomeSelected.Rows[0]["ImportNo"].ToString();
+            drSaleItemsMaterialsIncome["LocalNo"] = dtMaterialsIncomeSelected.Rows[0]["LocalNo"].ToString();
+            drSaleItemsMaterialsIncome["DateIncomming"] = dtMaterialsIncomeSelected.Rows[0]["DateIncomming"].ToString();
+            drSaleItemsMaterialsIncome["IdSupplier"] = dtMaterialsIncomeSelected.Rows[0]["IdSupplier"].ToString();
+            drSaleItemsMaterialsIncome["SupplierName"] = dtMaterialsIncomeSelected.Rows[0]["SupplierName"].ToString();
+            drSaleItemsMaterialsIncome["TaxId"] = dtMaterialsIncomeSelected.Rows[0]["TaxId"].ToString();
+            drSaleItemsMaterialsIncome["ImportCarrier"] = dtMaterialsIncomeSelected.Rows[0]["ImportCarrier"].ToString();
+            drSaleItemsMaterialsIncome["LocalCarrier"] = dtMaterialsIncomeSelected.Rows[0]["LocalCarrier"].ToString();
+            drSaleItemsMaterialsIncome["AWBTrackingNo"] = dtMaterialsIncomeSelected.Rows[0]["AWBTrackingNo"].ToString();
+            drSaleItemsMaterialsIncome["BillLadingNo"] = dtMaterialsIncomeSelected.Rows[0]["BillLadingNo"].ToString();
             drSaleItemsMaterialsIncome["QuotationNo"] = FormQuotationNo.Text.Trim();
             drSaleItemsMaterialsIncome["AdditionalComments"] = FormAdditionalComments.Text.Trim();
             drSaleItemsMaterialsIncome["AmountOfCommissionsToPay"] = FormAmountOfCommissionsToPay.Text.Trim();
@@ -539,8 +537,8 @@ namespace PELROLIN
             FormDescription.Text = "";
             FormPartNumberCustomer.Text = "";
             btnSelectMaterialIncome.Enabled = false;
-            TotalSaleItems();
             CountSaleItems();
+            TotalSaleItems();
         }
 
         protected void imgMinus_Command(object sender, CommandEventArgs e)
@@ -548,7 +546,6 @@ namespace PELROLIN
             int count = int.Parse(e.CommandArgument.ToString());
             ListViewDataItem item = ListSaleItems.Items[count];
             Panel panelGVSaleItemsMaterialsIncome = (Panel)item.FindControl("panelGVSaleItemsMaterialsIncome");
-            GridView GVSaleItemsMaterialsIncome = (GridView)item.FindControl("GVSaleItemsMaterialsIncome");
             if (panelGVSaleItemsMaterialsIncome.Style["display"].ToString() == "normal")
             {
                 panelGVSaleItemsMaterialsIncome.Style["display"] = "none";
@@ -586,11 +583,11 @@ namespace PELROLIN
             ImageButton btnPlus = (ImageButton)item.FindControl("imgPlus");
             btnPlus.Visible = false;
 
-            string strMaterialINC = this.ListSaleItems.DataKeys[count]["IdMaterialIncome"].ToString();
+            string idMaterialIncome = this.ListSaleItems.DataKeys[count]["IdMaterialIncome"].ToString();
 
-            DataTable dtSaleItems = (DataTable)Session["dtSaleItemsMaterialsIncome"];
-            DataView dv = dtSaleItems.DefaultView;
-            dv.RowFilter = "Id = " + strMaterialINC;
+            DataTable dtSaleItemsMaterialsIncome = (DataTable)Session["dtSaleItemsMaterialsIncome"];
+            DataView dv = dtSaleItemsMaterialsIncome.DefaultView;
+            dv.RowFilter = "Id = " + idMaterialIncome;
             GVSaleItemsMaterialsIncome.DataSource = dv;
             GVSaleItemsMaterialsIncome.DataBind();
 
@@ -608,8 +605,8 @@ namespace PELROLIN
             ListSaleItems.DataSource = dt;
             ListSaleItems.DataBind();
 
-            TotalSaleItems();
             CountSaleItems();
+            TotalSaleItems();
 
             RemoveGVSaleItemsMaterialsIncome(idRow);
         }
@@ -638,11 +635,11 @@ namespace PELROLIN
             ListSaleItems.DataBind();
             BindGrid_SaleItemsMaterialsIncomeEmpty();
 
-            TotalSaleItems();
             CountSaleItems();
+            TotalSaleItems();
         }
 
-        private void TotalSaleItems()
+        private void CountSaleItems()
         {
             int t_sales = 0;
             for (int t = 0; t <= this.ListSaleItems.Items.Count - 1; t++)
@@ -652,7 +649,7 @@ namespace PELROLIN
             lblCountSaleItems.Text = t_sales.ToString("#,###,##0");
         }
 
-        private void CountSaleItems()
+        private void TotalSaleItems()
         {
             double total = 0;
             for (int t = 0; t <= this.ListSaleItems.Items.Count - 1; t++)
@@ -765,7 +762,7 @@ namespace PELROLIN
                 Label lblPrice = (Label)item.FindControl("ListlblPrice");
                 Label lblSubtotal = (Label)item.FindControl("ListlblSubtotal");
 
-                DataTable dtMaterialsIncomeSelected = (DataTable)Session["dtSaleItemsMaterialsIncome"];
+                DataTable dtSaleItemsMaterialsIncome = (DataTable)Session["dtSaleItemsMaterialsIncome"];
                 
                 string connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
                 using SqlConnection conn = new SqlConnection(connectionString);
@@ -776,10 +773,10 @@ namespace PELROLIN
                 cmd = new SqlCommand(sqlStatement, conn);
                 cmd.Parameters.AddWithValue("@IdSalesHeader", IdSalesHeader);
 
-                cmd.Parameters.AddWithValue("@ImportNo", dtMaterialsIncomeSelected.Rows[i]["ImportNo"].ToString());
-                cmd.Parameters.AddWithValue("@QuotationNo", dtMaterialsIncomeSelected.Rows[i]["QuotationNo"].ToString());
+                cmd.Parameters.AddWithValue("@ImportNo", dtSaleItemsMaterialsIncome.Rows[i]["ImportNo"].ToString());
+                cmd.Parameters.AddWithValue("@QuotationNo", dtSaleItemsMaterialsIncome.Rows[i]["QuotationNo"].ToString());
                 cmd.Parameters.AddWithValue("@IdMaterial", this.ListSaleItems.DataKeys[i]["IdMaterial"].ToString());
-                cmd.Parameters.AddWithValue("@PartNumber", dtMaterialsIncomeSelected.Rows[i]["PartNumber"].ToString());
+                cmd.Parameters.AddWithValue("@PartNumber", dtSaleItemsMaterialsIncome.Rows[i]["PartNumber"].ToString());
                 cmd.Parameters.AddWithValue("@Quantity", lblQuantity.Text);
                 cmd.Parameters.AddWithValue("@IdPurchaseOrder", "0");
                 cmd.Parameters.AddWithValue("@PurchaseOrder", "0");
@@ -792,22 +789,22 @@ namespace PELROLIN
                 cmd.Parameters.AddWithValue("@TotalInvoiced", (double.Parse(lblSubtotal.Text)*0.16) + (double.Parse(lblSubtotal.Text)));
 
                 cmd.Parameters.AddWithValue("@ExpensesRecordedForAccounting", "");
-                cmd.Parameters.AddWithValue("@AmountOfCommissionsToPay", dtMaterialsIncomeSelected.Rows[i]["AmountOfCommissionsToPay"].ToString());
-                cmd.Parameters.AddWithValue("@SalesmanSalesCommission", dtMaterialsIncomeSelected.Rows[i]["SalesmanSalesCommission"].ToString());
-                cmd.Parameters.AddWithValue("@AdditionalComments", dtMaterialsIncomeSelected.Rows[i]["AdditionalComments"].ToString());
-                cmd.Parameters.AddWithValue("@IdSupplier", dtMaterialsIncomeSelected.Rows[i]["IdSupplier"].ToString());
-                cmd.Parameters.AddWithValue("@SupplierName", dtMaterialsIncomeSelected.Rows[i]["SupplierName"].ToString());
-                cmd.Parameters.AddWithValue("@TaxID", dtMaterialsIncomeSelected.Rows[i]["TaxID"].ToString());
+                cmd.Parameters.AddWithValue("@AmountOfCommissionsToPay", dtSaleItemsMaterialsIncome.Rows[i]["AmountOfCommissionsToPay"].ToString());
+                cmd.Parameters.AddWithValue("@SalesmanSalesCommission", dtSaleItemsMaterialsIncome.Rows[i]["SalesmanSalesCommission"].ToString());
+                cmd.Parameters.AddWithValue("@AdditionalComments", dtSaleItemsMaterialsIncome.Rows[i]["AdditionalComments"].ToString());
+                cmd.Parameters.AddWithValue("@IdSupplier", dtSaleItemsMaterialsIncome.Rows[i]["IdSupplier"].ToString());
+                cmd.Parameters.AddWithValue("@SupplierName", dtSaleItemsMaterialsIncome.Rows[i]["SupplierName"].ToString());
+                cmd.Parameters.AddWithValue("@TaxID", dtSaleItemsMaterialsIncome.Rows[i]["TaxID"].ToString());
 
-                cmd.Parameters.AddWithValue("@ConditionOfGoods", dtMaterialsIncomeSelected.Rows[i]["ConditionOfGoods"].ToString());
+                cmd.Parameters.AddWithValue("@ConditionOfGoods", dtSaleItemsMaterialsIncome.Rows[i]["ConditionOfGoods"].ToString());
                 cmd.Parameters.AddWithValue("@FractionTariff", "");
-                cmd.Parameters.AddWithValue("@ImportDocType", dtMaterialsIncomeSelected.Rows[i]["ImportDocType"].ToString());
+                cmd.Parameters.AddWithValue("@ImportDocType", dtSaleItemsMaterialsIncome.Rows[i]["ImportDocType"].ToString());
                 cmd.Parameters.AddWithValue("@CommonDescription", "");
-                cmd.Parameters.AddWithValue("@BrandUsed", dtMaterialsIncomeSelected.Rows[i]["BrandUsed"].ToString());
+                cmd.Parameters.AddWithValue("@BrandUsed", dtSaleItemsMaterialsIncome.Rows[i]["BrandUsed"].ToString());
                 cmd.Parameters.AddWithValue("@IdCustomsEntryDocument", "0");
-                cmd.Parameters.AddWithValue("@CarrierImport", dtMaterialsIncomeSelected.Rows[i]["ImportCarrier"].ToString());
-                cmd.Parameters.AddWithValue("@CarrierLocal", dtMaterialsIncomeSelected.Rows[i]["LocalCarrier"].ToString());
-                cmd.Parameters.AddWithValue("@SerialNo", dtMaterialsIncomeSelected.Rows[i]["SerialNumber"].ToString());
+                cmd.Parameters.AddWithValue("@CarrierImport", dtSaleItemsMaterialsIncome.Rows[i]["ImportCarrier"].ToString());
+                cmd.Parameters.AddWithValue("@CarrierLocal", dtSaleItemsMaterialsIncome.Rows[i]["LocalCarrier"].ToString());
+                cmd.Parameters.AddWithValue("@SerialNo", dtSaleItemsMaterialsIncome.Rows[i]["SerialNumber"].ToString());
 
                 cmd.Parameters.AddWithValue("@CreationDate", DateTime.Now);
                 cmd.Parameters.AddWithValue("@ModifiedDate", DateTime.Now);
