@@ -22,14 +22,14 @@ namespace PELROLIN
             if (!IsPostBack)
             {
                 Session["NewCustomsEntryDocumentGuid"] = Guid.NewGuid();
-                BindGrid_CustomsEntryDocumentEmpty();
+                BindGrid_RequestsEmpty();
 
                 BindGrid_Suppliers();
                 BindGrid_Materials();
                 FormDateIncomming.Text = DateTime.Now.ToString("yyyy-MM-dd");
             }
         }
-        private void BindGrid_CustomsEntryDocumentEmpty()
+        private void BindGrid_RequestsEmpty()
         {
             DataTable dt = new DataTable();
             dt.Columns.Add("RequestNumber");
@@ -60,7 +60,7 @@ namespace PELROLIN
 
                     GVMaterials.DataSource = DV;
                     GVMaterials.DataBind();
-                    lblCountMaterials.Text = (dt.Rows.Count).ToString();
+                    lblCountMaterials.Text = dt.Rows.Count.ToString();
 
                 }
             }
@@ -86,7 +86,7 @@ namespace PELROLIN
 
                     GVSuppliers.DataSource = DV;
                     GVSuppliers.DataBind();
-                    lblCount.Text = (dt.Rows.Count).ToString();
+                    lblCount.Text = dt.Rows.Count.ToString();
 
                 }
             }
@@ -140,8 +140,8 @@ namespace PELROLIN
                 FormDescription.Focus();
                 return;
             }
-            InsertMaterial();
-            InsertCustomsEntryDocument(Session["IdMaterialIncome"].ToString());
+            InsertMaterialIncome();
+            InsertRequests(Session["IdMaterialIncome"].ToString());
             if (GVFilesCustomsEntryDocument.Rows.Count > 0) { CopyCustomsEntryDocuments(Session["IdMaterialIncome"].ToString()); }
             AddInventory(FormIdMaterial.Text.Trim());
             Response.Redirect("/MaterialsIncome.aspx");
@@ -163,9 +163,8 @@ namespace PELROLIN
             cmd.Dispose();
             cnn.Close();
         }
-        private void CopyCustomsEntryDocuments(string IdCustomsEntryDocument)
+        private void CopyCustomsEntryDocuments(string IdMaterialIncome)
         {
-            var path = Server.MapPath("MATERIALS_INCOME_FILES/TEMP/" + Session["NewCustomsEntryDocumentGuid"]?.ToString() + "/");
             for (int i = 0; i <= GVFilesCustomsEntryDocument.Rows.Count - 1; i++)
             {
                 LinkButton LnkBtn = (LinkButton)GVFilesCustomsEntryDocument.Rows[i].Cells[0].Controls[1].FindControl("lbCustomsEntryDocument");
@@ -173,10 +172,10 @@ namespace PELROLIN
 
                 var filePathOrigin = Server.MapPath("MATERIALS_INCOME_FILES/TEMP/" + Session["NewCustomsEntryDocumentGuid"]?.ToString() + "/" + filename);
 
-                var folderPath = Server.MapPath("MATERIALS_INCOME_FILES/" + IdCustomsEntryDocument + "/");
-                var filePath = Server.MapPath("MATERIALS_INCOME_FILES/" + IdCustomsEntryDocument + "/" + filename);
+                var folderPath = Server.MapPath("MATERIALS_INCOME_FILES/" + IdMaterialIncome + "/");
+                var filePath = Server.MapPath("MATERIALS_INCOME_FILES/" + IdMaterialIncome + "/" + filename);
 
-                if (!(System.IO.Directory.Exists(folderPath)))
+                if (!System.IO.Directory.Exists(folderPath))
                 {
                     System.IO.Directory.CreateDirectory(folderPath);
                 }
@@ -184,7 +183,7 @@ namespace PELROLIN
                 System.IO.File.Move(filePathOrigin, filePath);
             }
         }
-        private void InsertMaterial()
+        private void InsertMaterialIncome()
         {
             string connectionString = ConfigurationManager.ConnectionStrings["JALSAVIKConnectionString"].ConnectionString;
             using SqlConnection cnn = new SqlConnection(connectionString);
@@ -218,7 +217,7 @@ namespace PELROLIN
             cmd.Dispose();
             cnn.Close();
         }
-        private void InsertCustomsEntryDocument(string IdMaterialIncome)
+        private void InsertRequests(string IdMaterialIncome)
         {
             for (int i = 0; i <= GVMaterialsRequests.Rows.Count - 1; i++)
             {
@@ -375,7 +374,7 @@ namespace PELROLIN
             if (!Uploads.Allowed(e.FileName)) return;
             var folderPath = Server.MapPath("MATERIALS_INCOME_FILES/TEMP/" + Session["NewCustomsEntryDocumentGuid"]?.ToString() + "/");
 
-            if (!(System.IO.Directory.Exists(folderPath)))
+            if (!System.IO.Directory.Exists(folderPath))
             {
                 System.IO.Directory.CreateDirectory(folderPath);
             }
