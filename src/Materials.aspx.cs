@@ -41,7 +41,7 @@ namespace PELROLIN
                     GVMaterials.DataSource = DV;
                     GVMaterials.DataBind();
 
-                    lblCount.Text = (dt.Rows.Count).ToString();
+                    lblCount.Text = dt.Rows.Count.ToString();
 
                     int sumQuantity = 0;
 

@@ -304,8 +304,8 @@ namespace PELROLIN
 
                 // Cell 1 is rendered as a LinkButton, so the name has to be read from that control
                 // rather than from the cell text.
-                System.Web.UI.WebControls.LinkButton linkbtn_one = (System.Web.UI.WebControls.LinkButton)GVCustomers.Rows[Convert.ToInt16(e.CommandArgument.ToString())].Cells[1].Controls[0]; // Get the Link from Cell 1
-                string CustomerName = linkbtn_one.Text;
+                System.Web.UI.WebControls.LinkButton lnkCustomerName = (System.Web.UI.WebControls.LinkButton)GVCustomers.Rows[Convert.ToInt16(e.CommandArgument.ToString())].Cells[1].Controls[0]; // Get the Link from Cell 1
+                string CustomerName = lnkCustomerName.Text;
 
 
 
@@ -458,8 +458,8 @@ namespace PELROLIN
                 // customer Id.
                 string CustomerID = GVPNCustomers.Rows[Convert.ToInt16(e.CommandArgument.ToString())].Cells[0].Text;
 
-                System.Web.UI.WebControls.LinkButton linkbtn_one = (System.Web.UI.WebControls.LinkButton)GVPNCustomers.Rows[Convert.ToInt16(e.CommandArgument.ToString())].Cells[1].Controls[0]; // Get the Link from Cell 1
-                string CustomerName = linkbtn_one.Text;
+                System.Web.UI.WebControls.LinkButton lnkCustomerName = (System.Web.UI.WebControls.LinkButton)GVPNCustomers.Rows[Convert.ToInt16(e.CommandArgument.ToString())].Cells[1].Controls[0]; // Get the Link from Cell 1
+                string CustomerName = lnkCustomerName.Text;
 
 
 
@@ -585,7 +585,7 @@ namespace PELROLIN
         
             cmd.Parameters.AddWithValue("@PartNumber", FormPartNumber.Text.Trim());
             cmd.Parameters.AddWithValue("@Description", FormDescription.Text.Trim());
-            cmd.Parameters.AddWithValue("@Price", String.Format("{0:#,###,##0.00}", (Double.Parse(FormPrice.Text.Trim()))));
+            cmd.Parameters.AddWithValue("@Price", String.Format("{0:#,###,##0.00}", Double.Parse(FormPrice.Text.Trim())));
             
             // Server local time, not UTC.
             cmd.Parameters.AddWithValue("@ModifiedDate", DateTime.Now);

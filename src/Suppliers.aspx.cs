@@ -83,9 +83,9 @@ namespace PELROLIN
         {
             if (e.CommandName == "EditSupplier")
             {
-                string IdCustomer = ((System.Web.UI.WebControls.GridView)sender).Rows[Convert.ToInt16(e.CommandArgument)].Cells[0].Text;
+                string IdSupplier = ((System.Web.UI.WebControls.GridView)sender).Rows[Convert.ToInt16(e.CommandArgument)].Cells[0].Text;
 
-                Session["SupplierID"] = IdCustomer;
+                Session["SupplierID"] = IdSupplier;
 
                 Response.Redirect("/SuppliersEdit.aspx");
             }
