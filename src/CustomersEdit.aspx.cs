@@ -6,8 +6,6 @@ namespace PELROLIN
 {
     public class CustomersEdit : System.Web.UI.Page
     {
-        string CustomerID;
-
         protected System.Web.UI.ScriptManagerProxy ScriptManagerProxy1;
         protected System.Web.UI.UpdateProgress UpdateProgress1;
         protected System.Web.UI.UpdatePanel UpdatePanelCustomerEdit;

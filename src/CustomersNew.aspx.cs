@@ -61,8 +61,7 @@ namespace PELROLIN
             {
                 Session["NewUserGuid"] = Guid.NewGuid();
 
-                DataTable dt;
-                dt = new DataTable();
+                DataTable dt = new DataTable();
                 dt.Columns.Add("BuyerName");
                 dt.Columns.Add("BuyerEmail");
                 dt.Columns.Add("BuyerPhone");
@@ -302,7 +301,6 @@ namespace PELROLIN
         #region Copy Folder Data
         private void CopyTaxStatus(string IdCustomer)
         {
-            string uploadPath = Server.MapPath("CUSTOMERS_FILES/TAX_STATUS/TEMP/" + Session["NewUserGuid"] + "/");
             for (int i = 0; i <= GVFilesTaxStatus.Rows.Count - 1; i++)
             {
                 LinkButton NameFile = (LinkButton)(GVFilesTaxStatus.Rows[i].Cells[0].Controls[1].FindControl("lbTaxStatus"));
@@ -319,7 +317,6 @@ namespace PELROLIN
         }
         private void CopyContractDocuments(string IdCustomer)
         {
-            string uploadPath = Server.MapPath("CUSTOMERS_FILES/CONTRACT_DOCUMENTS/TEMP/" + Session["NewUserGuid"] + "/");
             for (int i = 0; i <= GVFilesContractDocuments.Rows.Count - 1; i++)
             {
                 LinkButton NameFile = (LinkButton)(GVFilesContractDocuments.Rows[i].Cells[0].Controls[1].FindControl("lbContractDocuments"));
@@ -336,7 +333,6 @@ namespace PELROLIN
         }
         private void CopyLogos(string IdCustomer)
         {
-            string uploadPath = Server.MapPath("CUSTOMERS_FILES/LOGOS/TEMP/" + Session["NewUserGuid"] + "/");
             for (int i = 0; i <= GVFilesLogo.Rows.Count - 1; i++)
             {
                 LinkButton NameFile = (LinkButton)(GVFilesLogo.Rows[i].Cells[0].Controls[1].FindControl("lbLogo"));
@@ -366,12 +362,9 @@ namespace PELROLIN
                 conn.Open();
 
                 SqlCommand cmd;
-                {
-                    string sql = "INSERT INTO CustomersBuyers (BuyerName,BuyerEmail,BuyerPhone,IdCustomer) VALUES (@BuyerName,@BuyerEmail,@BuyerPhone,@IdCustomer);";
-                    cmd = new SqlCommand(sql, conn);
-                }
+                string sql = "INSERT INTO CustomersBuyers (BuyerName,BuyerEmail,BuyerPhone,IdCustomer) VALUES (@BuyerName,@BuyerEmail,@BuyerPhone,@IdCustomer);";
+                cmd = new SqlCommand(sql, conn);
 
-                // Parameters Batch1
                 cmd.Parameters.AddWithValue("@BuyerName", dtBuyers.Rows[i]["BuyerName"].ToString());
                 cmd.Parameters.AddWithValue("@BuyerEmail", dtBuyers.Rows[i]["BuyerEmail"].ToString());
                 cmd.Parameters.AddWithValue("@BuyerPhone", dtBuyers.Rows[i]["BuyerPhone"].ToString());
@@ -395,7 +388,6 @@ namespace PELROLIN
             SqlCommand cmd;
             string sql = "INSERT INTO Customers (CustomerName,CustomerAbbrevation,VendorNo,TaxId,BillToStreet,BillToSuburb,BillToMunicipality,BillToZipCode,BillToState,BillToCountry,ShipToStreet,ShipToSuburb,ShipToMunicipality,ShipToZipCode,ShipToState,ShipToCountry,TermsPayment,Currency,CreationDate,ModifiedDate) VALUES (@CustomerName,@CustomerAbbrevation,@VendorNo,@TaxId,@BillToStreet,@BillToSuburb,@BillToMunicipality,@BillToZipCode,@BillToState,@BillToCountry,@ShipToStreet,@ShipToSuburb,@ShipToMunicipality,@ShipToZipCode,@ShipToState,@ShipToCountry,@TermsPayment,@Currency,@CreationDate,@ModifiedDate); SELECT SCOPE_IDENTITY()";
             cmd = new SqlCommand(sql, conn);
-            // Parameters Batch1
             cmd.Parameters.AddWithValue("@CustomerName", FormCustomerName.Text.Trim());
             cmd.Parameters.AddWithValue("@CustomerAbbrevation", FormCustomerAbbrevation.Text.Trim());
             cmd.Parameters.AddWithValue("@VendorNo", FormVendorNo.Text.Trim());

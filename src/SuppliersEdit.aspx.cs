@@ -31,7 +31,7 @@ namespace PELROLIN
 
         #region Screen Loaders
 
-        // BingGrid Suppliers
+        // BindGrid Suppliers
         private void BindGrid_Suppliers()
         {
             // Cria conex√£o
@@ -144,7 +144,7 @@ namespace PELROLIN
             using SqlConnection conn = new SqlConnection(cs);
             conn.Open();
 
-            SqlCommand cmd = default(SqlCommand);
+            SqlCommand cmd;
             string sSQLcmd;
 
             sSQLcmd = "INSERT INTO SuppliersSellers (" +
