@@ -27,8 +27,8 @@ namespace PELROLIN
                 BindGrid_MaterialsAddedEmpty();
                 BindGrid_QPEmpty();
                 // The ISO date format suits date inputs and passes to SQL as text.
-                FormDateOfDelivery.Text = (DateTime.Now).ToString("yyyy-MM-dd");
-                FormDateBilling.Text = (DateTime.Now).ToString("yyyy-MM-dd");
+                FormDateOfDelivery.Text = DateTime.Now.ToString("yyyy-MM-dd");
+                FormDateBilling.Text = DateTime.Now.ToString("yyyy-MM-dd");
             }
         }
 
@@ -116,8 +116,7 @@ namespace PELROLIN
                         DataView dv = dt.DefaultView;
 
                         Session["DVMaterialsIncome"] = dv;
-                        DataTable dtMaterialsIncome = dt;
-                        Session["DTMaterialsIncome"]= dtMaterialsIncome;
+                        Session["DTMaterialsIncome"] = dt;
                         GVMaterialsIncome.DataSource = dv;
                         GVMaterialsIncome.DataBind();
 
@@ -418,7 +417,7 @@ namespace PELROLIN
                         // If record exists
                         if (dt.Rows.Count > 0)
                         {
-                            FormPrice.Text = (dt.Rows[0]["Price"]).ToString();
+                            FormPrice.Text = dt.Rows[0]["Price"].ToString();
                         }
                     }
                 }
@@ -450,7 +449,7 @@ namespace PELROLIN
                         // If record exists
                         if (dt.Rows.Count > 0)
                         {
-                            FormPartNumberCustomer.Text = (dt.Rows[0]["PartNumber"]).ToString();
+                            FormPartNumberCustomer.Text = dt.Rows[0]["PartNumber"].ToString();
                         }
                     }
                 }
@@ -619,19 +618,19 @@ namespace PELROLIN
             DataTable dtQP = (DataTable)Session["dtQPAdded"];
 
             //Declare DataRow  
-            DataRow drQPow = dtQP.NewRow();
+            DataRow drQP = dtQP.NewRow();
 
             // add new row to DataTable  
-            drQPow["IdMaterial"] = dtMaterialsIncome.Rows[MaterialIncomeRowIndex]["IdMaterial"].ToString();
-            drQPow["PartNumber"] = dtMaterialsIncome.Rows[MaterialIncomeRowIndex]["PartNumber"].ToString();
-            drQPow["PartNumberCustomer"] = FormPartNumberCustomer.Text.Trim();
-            drQPow["Quantity"] = FormQuantity.Text.Trim();
-            drQPow["Price"] = FormPrice.Text.Trim();
+            drQP["IdMaterial"] = dtMaterialsIncome.Rows[MaterialIncomeRowIndex]["IdMaterial"].ToString();
+            drQP["PartNumber"] = dtMaterialsIncome.Rows[MaterialIncomeRowIndex]["PartNumber"].ToString();
+            drQP["PartNumberCustomer"] = FormPartNumberCustomer.Text.Trim();
+            drQP["Quantity"] = FormQuantity.Text.Trim();
+            drQP["Price"] = FormPrice.Text.Trim();
             // The subtotal is quantity times price, and both may already hold grouping commas from
             // the TextChanged handlers. For example, "3" times "1,250.00" gives "3,750.00". That
             // formatted text is what the total, tax and insert steps parse back later.
-            drQPow["Subtotal"] = string.Format("{0:#,###,##0.00}", quantity * price);
-            dtQP.Rows.Add(drQPow);
+            drQP["Subtotal"] = string.Format("{0:#,###,##0.00}", quantity * price);
+            dtQP.Rows.Add(drQP);
             Session["dtQPAdded"] = dtQP;
             GVQP.DataSource = dtQP;
             GVQP.DataBind();
