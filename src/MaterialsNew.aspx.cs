@@ -175,14 +175,14 @@ namespace PELROLIN
             {
                 // CommandArgument carries the clicked row's index on the current grid page. Cell 0
                 // holds the customer id as text, and cell 1 holds the LinkButton with the name.
-                string lblIdCustomer = GVCustomers.Rows[Convert.ToInt16(e.CommandArgument.ToString())].Cells[0].Text;
+                string idCustomer = GVCustomers.Rows[Convert.ToInt16(e.CommandArgument.ToString())].Cells[0].Text;
 
-                LinkButton btnCustomerName = (System.Web.UI.WebControls.LinkButton)GVCustomers.Rows[Convert.ToInt16(e.CommandArgument.ToString())].Cells[1].Controls[0];
-                string lblCustomerName = btnCustomerName.Text;
+                LinkButton lnkCustomerName = (System.Web.UI.WebControls.LinkButton)GVCustomers.Rows[Convert.ToInt16(e.CommandArgument.ToString())].Cells[1].Controls[0];
+                string strCustomerName = lnkCustomerName.Text;
 
                 //Populate Form
-                FormIdCustomer.Text = lblIdCustomer;
-                FormCustomerName.Text = lblCustomerName;
+                FormIdCustomer.Text = idCustomer;
+                FormCustomerName.Text = strCustomerName;
 
                 txtSearchCustomer.Text = "";
                 // The list is returned to page one, unfiltered, so the next time the popup opens
@@ -455,14 +455,14 @@ namespace PELROLIN
             {
                 // As in the price popup, CommandArgument is the row index on the current page.
                 // Cell 0 holds the id and cell 1 holds the name LinkButton.
-                string lblIdCustomer = GVPNCustomers.Rows[Convert.ToInt16(e.CommandArgument.ToString())].Cells[0].Text;
+                string idCustomer = GVPNCustomers.Rows[Convert.ToInt16(e.CommandArgument.ToString())].Cells[0].Text;
 
-                LinkButton btnCustomerName = (System.Web.UI.WebControls.LinkButton)GVPNCustomers.Rows[Convert.ToInt16(e.CommandArgument.ToString())].Cells[1].Controls[0];
-                string lblCustomerName = btnCustomerName.Text;
+                LinkButton lnkCustomerName = (System.Web.UI.WebControls.LinkButton)GVPNCustomers.Rows[Convert.ToInt16(e.CommandArgument.ToString())].Cells[1].Controls[0];
+                string strCustomerName = lnkCustomerName.Text;
 
                 //Populate Form
-                FormPNCustomerIdCustomer.Text = lblIdCustomer;
-                FormPNCustomerCustomerName.Text = lblCustomerName;
+                FormPNCustomerIdCustomer.Text = idCustomer;
+                FormPNCustomerCustomerName.Text = strCustomerName;
 
                 txtSearchPNCustomer.Text = "";
                 // Resets paging and filtering before the popup closes, so it reopens at page one.
